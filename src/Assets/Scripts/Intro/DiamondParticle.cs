@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DiamondParticle : MonoBehaviour {
+
+    public ParticleSystem diamondParticle;
+
+    public void PlayParticle()
+    {
+        diamondParticle.Play();
+    }
+
+}

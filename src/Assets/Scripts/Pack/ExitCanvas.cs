@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ExitCanvas : MonoBehaviour {
+
+    public Transform third;
+    public Transform fifth;
+    public Text text;
+
+    private void OnEnable()
+    {
+        int today = PreferencesManager.continueLaunchDate;
+        text.text = "目前是您进入游戏的第"+ today +"天";
+
+        third.gameObject.SetActive(!PreferencesManager.thirdDayPack);
+        fifth.gameObject.SetActive(PreferencesManager.thirdDayPack && !PreferencesManager.firstDayPack);
+    }
+
+    public void Exit()
+    {
+        PurchaseController.Instance().Exit();
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+public class ButtonNo : MonoBehaviour, IPointerClickHandler {
+
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        ResultController.Instance().Failed();
+    }
+
+}

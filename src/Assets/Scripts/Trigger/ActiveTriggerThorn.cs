@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class ActiveTriggerThorn : ActiveTrigger 
+{
+
+	private Animator anim;
+
+    protected override void Awake()
+    {
+        base.Awake();
+
+        anim = GetComponentInParent<Animator>();
+    }
+
+	protected override void Inactive()
+	{
+
+	}
+
+	protected override void Active()
+	{
+		anim.SetTrigger("Move");
+	}
+
+}

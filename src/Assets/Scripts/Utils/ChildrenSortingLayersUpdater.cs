@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[RequireComponent(typeof(SpriteRenderer))]
+public class ChildrenSortingLayersUpdater : MonoBehaviour
+{
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TextObjective : MonoBehaviour 
+{
+    public Text coinsText;
+    public Text descriptionText;
+
+    private void OnEnable()
+    {
+        var currentObjective = ObjectivesController.currentObjective;
+        UpdateText(currentObjective);
+    }
+
+    private void UpdateText(Objective currentObjective)
+    {
+        coinsText.text = currentObjective.rewardCoins.ToString();
+        descriptionText.text = currentObjective.ToString();
+
+    }
+
+    public void UpdateObjective(string levelName)
+    {
+        var worldIndex = int.Parse(levelName.Substring(5, 2));
+        
+        var objectiveData = ObjectivesController.Instance().objectivesDatas[worldIndex - 1];
+        var index = PreferencesManager.ObjectiveIndex(levelName);
+
+        index = Mathf.Min(index, 2);
+
+        var objective = objectiveData.objectives[index];
+            
+        UpdateText(objective);
+    }
+
+}
