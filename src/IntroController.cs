@@ -23,6 +23,7 @@ public class IntroController : MonoBehaviour
 	
 	public void Play()
 	{
+		PreferencesManager.introFinished = true;
 		GameController.currentLevel = PreferencesManager.currentLevel;
 		GameController.levelBegin = true;
 		TDGAMission.OnBegin(GameController.currentLevel);

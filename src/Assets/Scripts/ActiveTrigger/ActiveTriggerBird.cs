@@ -1,6 +1,5 @@
 using UnityEngine;
 using Toolkit;
-using Toolkit.Extensions;
 using Toolkit.Utils;
 
 public class ActiveTriggerBird : ActiveTrigger

@@ -515,9 +515,9 @@ public class PackController : MonoBehaviour {
 			}
 		}
 		if (queue.Count > 0) {
-			Action callback = queue[queue.Count - 1];
-			queue.Remove(callback);
-			callback();
+			Action next = queue[queue.Count - 1];
+			queue.Remove(next);
+			next();
 		}
 	}
 	

@@ -13,7 +13,7 @@ public class ExitCanvas : MonoBehaviour {
         text.text = "目前是您进入游戏的第"+ today +"天";
 
         third.gameObject.SetActive(!PreferencesManager.thirdDayPack);
-        fifth.gameObject.SetActive(PreferencesManager.thirdDayPack && !PreferencesManager.firstDayPack);
+        fifth.gameObject.SetActive(PreferencesManager.thirdDayPack && !PreferencesManager.fifthDayPack);
     }
 
     public void Exit()

@@ -17,6 +17,7 @@ public class ButtonItemGuide : MonoBehaviour, IPointerClickHandler {
     public void OnPointerClick(PointerEventData eventData)
     {
         if (count == 0) {
+            buttonItem.OnPointerClick(eventData);
             tips.text = "再次点击进行购买";
         } else if (count == 1) {
             buttonItem.OnPointerClick(eventData);

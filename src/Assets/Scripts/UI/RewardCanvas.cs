@@ -88,7 +88,7 @@ public class RewardCanvas : MonoBehaviour {
 			else if (!PreferencesManager.thirdDayPack && PreferencesManager.continueLaunchDate >= 3) {
 				ShowRewardPack(RewardPack.RewardPackThird);
 			}
-			else if (!PreferencesManager.firstDayPack && PreferencesManager.continueLaunchDate >= 5) {
+			else if (!PreferencesManager.fifthDayPack && PreferencesManager.continueLaunchDate >= 5) {
 				ShowRewardPack(RewardPack.RewardPackFifth);
 			}
 			

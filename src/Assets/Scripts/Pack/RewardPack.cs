@@ -1,0 +1,5 @@
+public enum RewardPack {
+    RewardPackFirst,
+    RewardPackThird,
+    RewardPackFifth
+}

@@ -1,0 +1,6 @@
+public enum ObstacleType
+{
+	Thorns,
+	Magma,
+	Swamp
+}

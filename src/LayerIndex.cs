@@ -1,0 +1,6 @@
+public enum LayerIndex
+{
+	Front,
+	MiddleAndBack,
+	BackAndMiddle
+}

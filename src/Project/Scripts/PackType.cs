@@ -1,0 +1,5 @@
+public enum PackType 
+{
+    PackTypePlayer,
+    PackTypeEquip
+}

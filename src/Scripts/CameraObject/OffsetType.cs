@@ -1,0 +1,6 @@
+public enum OffsetType
+{
+	CurrentPosition,
+	CameraRelative,
+	Custom
+}

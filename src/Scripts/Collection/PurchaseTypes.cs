@@ -1,0 +1,14 @@
+public enum PurchasePlatform
+{
+	Default,
+	Migu,
+	WoStore,
+	PlayCn,
+	MobileMarket
+}
+
+public enum PurchasePack
+{
+	PurchasePackSuper,
+	PurchasePackMicroCubes
+}

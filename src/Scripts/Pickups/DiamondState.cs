@@ -1,0 +1,7 @@
+public enum DiamondState
+{
+    Unknown = 0,
+    NotExist = Unknown,
+    NotAchieved,
+    Achieved
+}
