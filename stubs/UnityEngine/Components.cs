@@ -183,10 +183,11 @@ namespace UnityEngine
 			}
 
 			var now = new HashSet<(Collider2D, Collider2D)>();
+			List<Rigidbody2D> attached = colliders.Select(c => c.attachedRigidbody).ToList();
 			for (int i = 0; i < colliders.Count; i++) {
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider2D a = colliders[i], b = colliders[j];
-					Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					Rigidbody2D ra = attached[i], rb = attached[j];
 					if ((ra == null && rb == null) || ra == rb) continue;
 					if (a.Overlaps(b, a.isTrigger || b.isTrigger ? 0f : 0.02f)) now.Add((a, b));
 				}
@@ -262,6 +263,17 @@ namespace UnityEngine.Events
 		private readonly List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) { listeners.Add(call); }
 		public void Invoke() { foreach (UnityAction call in listeners.ToList()) call(); }
+
+		// A copy whose listeners on objects of an instantiated hierarchy call the copies, as Unity's persistent calls do.
+		internal UnityEvent Remapped(Dictionary<Object, Object> map)
+		{
+			var copy = new UnityEvent();
+			foreach (UnityAction call in listeners) {
+				copy.AddListener(call.Target is Object o && map.TryGetValue(o, out Object target)
+					? (UnityAction)System.Delegate.CreateDelegate(typeof(UnityAction), target, call.Method) : call);
+			}
+			return copy;
+		}
 	}
 }
 

@@ -133,6 +133,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					object value = f.GetValue(c);
 					if (value is Object o && map.TryGetValue(o, out Object mapped)) f.SetValue(c, mapped);
+					else if (value is Events.UnityEvent e) f.SetValue(c, e.Remapped(map));
 					else if (value is Object[] array && array.Any(x => x != null && map.ContainsKey(x))) {
 						var copy = (Object[])array.Clone();
 						for (int i = 0; i < copy.Length; i++) if (copy[i] != null && map.TryGetValue(copy[i], out Object m)) copy[i] = m;
@@ -294,8 +295,8 @@ namespace UnityEngine
 		public static void SendMessage(string objectName, string method, string value)
 		{
 			GameObject go = GameObject.Find(objectName);
-			if (go == null) throw new InvalidOperationException("No object named " + objectName);
-			go.SendMessage(method, value);
+			if (go == null) Debug.Log("SendMessage: no object named " + objectName);
+			else go.SendMessage(method, value);
 		}
 
 		internal static void NextFrame(Action action) { Engine.nextFrame.Add(action); }

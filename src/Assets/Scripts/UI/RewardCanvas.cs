@@ -25,7 +25,7 @@ public class RewardCanvas : MonoBehaviour {
 	}
 	
 	void Start() {
-		if (PreferencesManager.lastLaunchDate < System.DateTime.Today) {
+		if (PreferencesManager.lastLaunchDate < System.DateTime.Today && PreferencesManager.introFinished) {
 			if (PreferencesManager.lastLaunchDate.AddDays(1) == System.DateTime.Today) {
 				PreferencesManager.continueLaunchDate += 1;
 			}
