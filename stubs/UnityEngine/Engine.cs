@@ -255,6 +255,7 @@ namespace UnityEngine
 		public static void Launch()
 		{
 			Engine.pendingScene = -1;
+			Engine.nextFrame.Clear();
 			Engine.Build(0);
 		}
 

@@ -1,0 +1,406 @@
+using System;
+using System.Linq;
+using Toolkit.UI;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs 1 to 14: the main menu, the shop, the offers and the rewards, from the example's Main scene.
+public class MenuTests : GameTest
+{
+	private static int Now { get { return (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds; } }
+
+	[Fact]
+	public void FirstLaunchPlaysTheIntroThenTheLevelAndALaterLaunchOpensTheMenu()
+	{
+		PlayerPrefs.DeleteAll();
+		Launch();
+		Host.Frames(1);
+		Assert.Equal("Intro", Scene);
+		Host.SendMessage("IntroGround", "Finish", null);
+		Host.Frames(1);
+		Assert.Equal("Level01-1", Scene);
+
+		Launch();
+		Assert.Equal("Main", Scene);
+		Assert.True(Shown("MainCanvas"));
+	}
+
+	[Fact]
+	public void PlaySpendsAHeartAndWithoutOneOffersHearts()
+	{
+		Launch();
+		Tap("MainCanvas/Board/ButtonPlay");
+		Host.Frames(1);
+		Assert.Equal("Level01-1", Scene);
+		Assert.Equal(5, PreferencesManager.heartCount);
+
+		PreferencesManager.heartCount = 0;
+		PreferencesManager.heartTime = Now;
+		Launch();
+		Tap("MainCanvas/Board/ButtonPlay");
+		Host.Frames(1);
+		Assert.Equal("Main", Scene);
+		Assert.True(Shown("PurchaseHeartCanvas"));
+		Tap("PurchaseHeartCanvas/Board/ButtonBack");
+		Assert.False(Shown("PurchaseHeartCanvas"));
+	}
+
+	[Fact]
+	public void MenuButtonsOpenTheirCanvasesAndBackReturns()
+	{
+		Launch();
+		var tabs = Get<CanvasSetting>("SettingCanvas").tabs;
+		Tap("MainCanvas/Board/ButtonSettings");
+		Assert.True(Shown("SettingCanvas") && tabs[0].isOn && !Shown("MainCanvas"));
+		Tap("SettingCanvas/Board/ButtonBack");
+		Assert.True(Shown("MainCanvas") && !Shown("SettingCanvas"));
+		Tap("MainCanvas/Board/ButtonBox");
+		Assert.True(Shown("SettingCanvas") && tabs[1].isOn);
+		Tap("SettingCanvas/Board/ButtonBack");
+		Tap("MainCanvas/Board/ButtonPlayer");
+		Assert.True(Shown("PurchasePlayerCanvas") && !Shown("MainCanvas"));
+		Tap("PurchasePlayerCanvas/Board/ButtonBack");
+		Assert.True(Shown("MainCanvas") && !Shown("PurchasePlayerCanvas"));
+	}
+
+	[Fact]
+	public void HeartLabelShowsTheCountAndTheTimeToTheNextHeart()
+	{
+		PreferencesManager.heartCount = 2;
+		PreferencesManager.heartTime = Now - 725;
+		Launch();
+		Assert.Equal("4", Text("MainCanvas/Board/LabelHeart/Count"));
+		Assert.Matches("^5:5[45]$", Text("MainCanvas/Board/LabelHeart/Time"));
+		PreferencesManager.heartCount = 6;
+		Host.Frames(1);
+		Assert.Equal("极限", Text("MainCanvas/Board/LabelHeart/Time"));
+	}
+
+	[Fact]
+	public void HeartsRecoverOneEach360SecondsUpToTheTotalThatTheDressRaises()
+	{
+		PreferencesManager.heartCount = 1;
+		PreferencesManager.heartTime = Now - 3 * 360 - 10;
+		PreferencesManager.UpdateHeartCount();
+		Assert.Equal(4, PreferencesManager.heartCount);
+		PreferencesManager.heartTime = Now - 100 * 360;
+		PreferencesManager.UpdateHeartCount();
+		Assert.Equal(6, PreferencesManager.heartCount);
+
+		PlayerDress.hat = Hat.Napoleon;
+		Assert.Equal(8, PreferencesManager.totalHearts);
+		PlayerDress.decorate = Decorate.Dragon;
+		Assert.Equal(11, PreferencesManager.totalHearts);
+		PlayerDress.decorate = Decorate.Flare;
+		PreferencesManager.heartTime = Now - 100 * 360;
+		PreferencesManager.UpdateHeartCount();
+		Assert.Equal(11, PreferencesManager.heartCount);
+	}
+
+	[Fact]
+	public void DailyRewardShowsTheDayAndClosingGivesHearts()
+	{
+		PreferencesManager.lastLaunchDate = DateTime.Today.AddDays(-1);
+		Launch();
+		Assert.True(Shown("RewardCanvas"));
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(Get<IconLabel>("RewardCanvas/Board/Day1").selectingImage.enabled);
+		Assert.True(Shown("PackRewardCanvas"));
+		Tap("PackRewardCanvas/Board/ButtonGet");
+		Assert.Equal(200, PreferencesManager.totalCoins);
+		Assert.False(Shown("PackRewardCanvas"));
+		Tap("RewardCanvas/Board/ButtonClose");
+		Assert.Equal(16, PreferencesManager.heartCount);
+		Assert.Equal(1, Time.timeScale);
+	}
+
+	[Fact]
+	public void ConsecutiveDaysCountUpGiveTheirPacksAndAMissedDayStartsAgain()
+	{
+		PreferencesManager.firstDayPack = true;
+		PreferencesManager.continueLaunchDate = 2;
+		PreferencesManager.lastLaunchDate = DateTime.Today.AddDays(-1);
+		Launch();
+		Assert.Equal(3, PreferencesManager.continueLaunchDate);
+		Tap("PackRewardCanvas/Board/ButtonGet");
+		Assert.True(PreferencesManager.IsItemPurchasedPlayerType(PlayerType.Dog));
+
+		PreferencesManager.continueLaunchDate = 4;
+		PreferencesManager.lastLaunchDate = DateTime.Today.AddDays(-1);
+		Launch();
+		Tap("PackRewardCanvas/Board/ButtonGet");
+		Assert.Equal(200, PreferencesManager.totalCoins);
+		Assert.True(PreferencesManager.fifthDayPack);
+		Tap("RewardCanvas/Board/ButtonClose");
+		Assert.Equal(6 + 30, PreferencesManager.heartCount);
+
+		PreferencesManager.lastLaunchDate = DateTime.Today.AddDays(-3);
+		Launch();
+		Assert.Equal(1, PreferencesManager.continueLaunchDate);
+		Assert.False(Shown("PackRewardCanvas"));
+	}
+
+	[Fact]
+	public void DaySecondOffersAPack()
+	{
+		PreferencesManager.firstDayPack = true;
+		PreferencesManager.continueLaunchDate = 1;
+		PreferencesManager.lastLaunchDate = DateTime.Today.AddDays(-1);
+		Launch();
+		Host.Frames(1);
+		Assert.True(Logged("ShowPack: "));
+		Assert.Contains(new[] { "PackCoinsCanvas", "PackHeartsCanvas", "PackSuperCanvas", "PackPlayerCanvas" }, Shown);
+	}
+
+	[Fact]
+	public void ShopItemIsSelectedBoughtEquippedAndUnequipped()
+	{
+		PreferencesManager.totalCoins = 100;
+		Launch();
+		Tap("MainCanvas/Board/ButtonBox");
+		const string robin = "SettingCanvas/Board/Content/Shop/Hats/Robin";
+		var item = Get<ButtonItemHat>(robin);
+		var audio = Get<AudioSource>("SettingCanvas/Board/Content/Shop");
+		Tap(robin);
+		Assert.True(item.selected);
+		Assert.Equal(PlayerDress.hatTitle[(int)Hat.Robin], Text("SettingCanvas/Board/Content/Shop/Title"));
+		Assert.Equal("点击进行购买", Text("SettingCanvas/Board/Content/Shop/Subtitle"));
+		Tap(robin);
+		Assert.Equal(50, PreferencesManager.totalCoins);
+		Assert.True(PreferencesManager.IsItemPurchasedHat(Hat.Robin));
+		Tap(robin);
+		Assert.Equal(Hat.Robin, PreferencesManager.dressHat);
+		Assert.Equal("equip", audio.clip.name);
+		Tap(robin);
+		Assert.Equal(Hat.None, PreferencesManager.dressHat);
+		Assert.Equal("unequip", audio.clip.name);
+		Assert.True(audio.isPlaying);
+	}
+
+	[Fact]
+	public void TooFewCubesBuyNothingAndOfferTheCubesPack()
+	{
+		PreferencesManager.totalCoins = 35;
+		Launch();
+		Tap("MainCanvas/Board/ButtonBox");
+		const string armour = "SettingCanvas/Board/Content/Shop/Feet/Armour";
+		Tap(armour);
+		Assert.Equal("你没有足够的立方啦", Text("SettingCanvas/Board/Content/Shop/Subtitle"));
+		Tap(armour);
+		Host.Frames(1);
+		Assert.Equal(35, PreferencesManager.totalCoins);
+		Assert.False(PreferencesManager.IsItemPurchasedFoot(Foot.Armour));
+		Assert.Equal(40, PackController.targetPrice);
+		Assert.True(Shown("PackCoinsCanvas"));
+		Assert.True(Get<Text>("PackCoinsCanvas/Board/Tips").enabled);
+	}
+
+	[Fact]
+	public void PlayerTypeIsBoughtWithCubesEquippedAndShowsItsLives()
+	{
+		PreferencesManager.totalCoins = 100;
+		Launch();
+		Tap("MainCanvas/Board/ButtonPlayer");
+		const string yak = "PurchasePlayerCanvas/Board/Players/Yak";
+		Tap(yak);
+		Tap(yak);
+		Assert.Equal(20, PreferencesManager.totalCoins);
+		Tap(yak);
+		Assert.Equal(PlayerType.Yak, PreferencesManager.playerType);
+		Tap("PurchasePlayerCanvas/Board/ButtonBack");
+		Host.Frames(1);
+		Assert.Equal("2", Text("MainCanvas/Board/LabelInfo/Count"));
+		Assert.Equal("大水牛", Text("MainCanvas/Board/LabelInfo/Name"));
+	}
+
+	[Theory]
+	[InlineData(PlayerType.Normal, 1)]
+	[InlineData(PlayerType.Yak, 2)]
+	[InlineData(PlayerType.Pumpkin, 2)]
+	[InlineData(PlayerType.Dog, 3)]
+	[InlineData(PlayerType.Ghost, 3)]
+	public void LivesFollowThePlayerType(PlayerType type, int lives)
+	{
+		PreferencesManager.playerType = type;
+		ProgressController.ResetLevel();
+		Assert.Equal(lives, ProgressController.lives);
+	}
+
+	[Fact]
+	public void PaidProductIsAnsweredUnpaidAndOnlyACompletedPurchaseGrantsIt()
+	{
+		Launch();
+		Tap("MainCanvas/Board/ButtonPack");
+		Assert.True(Shown("PackSuperCanvas"));
+		Assert.Equal("¥14", Text("PackSuperCanvas/Board/PurchasePackSuper/Price"));
+		Tap("PackSuperCanvas/Board/PurchasePackSuper");
+		Assert.True(Logged("PurchaseApiAdapter.pay(sjcs_008, 1400"));
+		Host.Frames(1);
+		Assert.True(Logged("OnPurchaseFailed: sjcs_008"));
+		Assert.False(PreferencesManager.IsPackPurchased(PurchasePack.PurchasePackSuper));
+
+		PurchaseController.Instance().OnPurchaseCompleted("sjcs_008");
+		Host.Frames(1);
+		Assert.True(PreferencesManager.IsPackPurchased(PurchasePack.PurchasePackSuper));
+		Assert.Equal(900, PreferencesManager.totalCoins);
+		Assert.Equal(46, PreferencesManager.heartCount);
+		Assert.False(Shown("PackSuperCanvas"));
+		Assert.Null(GameObject.Find("ButtonPack"));
+	}
+
+	[Theory]
+	[InlineData("migu", "sjcs_010", "¥3")]
+	[InlineData("wostore", "010", "3元")]
+	[InlineData("playcn", "TOOL21", "¥3")]
+	[InlineData("mobilemarket", "010", "3元")]
+	public void PurchaseIdsAndPricesFollowThePlatform(string platform, string purchaseID, string price)
+	{
+		System.Environment.SetEnvironmentVariable("PURCHASE_PLATFORM", platform);
+		Launch();
+		ShopProduct devil = PackController.Instance().ProductWithID("Devil");
+		Assert.Equal(purchaseID, devil.purchaseID);
+		Assert.Equal(price, devil.localizedPriceString);
+		Assert.Equal(platform == "playcn", GameObject.Find("ButtonMoreGame") != null);
+	}
+
+	[Fact]
+	public void MenuOffersARandomPack()
+	{
+		Launch();
+		PackController.Instance().RandomPack(1);
+		Host.Frames(1);
+		Assert.True(Shown("PackSuperCanvas") || Shown("PackMicroCubesCanvas"));
+	}
+
+	[Fact]
+	public void AfterALevelTheOffersComeInQueueEachWhenTheLastCloses()
+	{
+		Play("Level01-1");
+		bool called = false;
+		PackController.Instance().ShowPackWhenFinish(() => called = true);
+		Host.Frames(1);
+		Assert.True(Shown("PackCoinsCanvas") || Shown("PackHeartsCanvas"));
+		Host.SendMessage("PackController", "NotShowPack", "sjcs_003");
+		Host.Frames(1);
+		Assert.True(Shown("PackSuperCanvas"));
+		Tap("PackSuperCanvas/Board/ButtonBack");
+		Assert.True(Shown("PackFreeAwardCanvas"));
+		Tap("PackFreeAwardCanvas/Board/ButtonBack");
+		Assert.True(Shown("SettingCanvas") && Find("SettingCanvas/Board/Guide").activeSelf);
+		Assert.False(called);
+		Get<CanvasVisibility>("SettingCanvas").Back();
+		Assert.True(called);
+	}
+
+	[Fact]
+	public void AfterADeathTheChallengeAwardThenPlayerPacksShowWithTheirTips()
+	{
+		Play("Level02-1");
+		PackController.Instance().ShowPackWhenDeath();
+		Assert.True(Shown("PackChallengeAwardCanvas"));
+		PreferencesManager.challengeAwardFinished = true;
+		PackController.Instance().ShowPackWhenDeath();
+		Host.Frames(1);
+		Assert.True(Shown("PackPlayerCanvas"));
+		Assert.Equal("自带复活技能，可以帮助过关", Text("PackPlayerCanvas/Board/Tips"));
+		Assert.True(Find("PackPlayerCanvas/Board/Pack/Dog").activeSelf ^ Find("PackPlayerCanvas/Board/Pack/Ghost").activeSelf);
+	}
+
+	[Fact]
+	public void AwardsAreGivenOnce()
+	{
+		Launch();
+		PackController.Instance().ShowPackFreeAward();
+		Tap("PackFreeAwardCanvas/Board/ButtonFreeAward");
+		Assert.True(PreferencesManager.IsItemPurchasedHat(Hat.Napoleon));
+		Assert.Equal(66, PreferencesManager.heartCount);
+		Assert.True(PreferencesManager.freeAwardFinished);
+		Assert.False(Shown("PackFreeAwardCanvas"));
+
+		Play("Level02-1");
+		PackController.Instance().ShowPackWhenDeath();
+		Tap("PackChallengeAwardCanvas/Board/ButtonChallengeAward");
+		Assert.Equal(40, PreferencesManager.totalCoins);
+		Assert.True(Get<CanvasContinue>("ContinueCanvas").fingerImage.enabled);
+		Assert.False(Find("ContinueCanvas/Board/ButtonNo").activeSelf);
+		Assert.True(PreferencesManager.challengeAwardFinished);
+	}
+
+	[Fact]
+	public void CrystalsUnlockTheCollectionAndATapClosesThePicture()
+	{
+		PreferencesManager.totalCrystals = 3;
+		Launch();
+		Tap("MainCanvas/Board/ButtonSettings");
+		Assert.True(Get<Button>("SettingCanvas/Board/Collect1").interactable);
+		Assert.False(Get<Button>("SettingCanvas/Board/Collect2").interactable);
+		Assert.Equal(2, PreferencesManager.currentCollect);
+		Assert.NotNull(Find("CollectCanvas/Collect1"));
+		Host.Press("Fire1");
+		Host.Frames(1);
+		Assert.Null(GameObject.Find("CollectCanvas").transform.Find("Collect1"));
+	}
+
+	[Fact]
+	public void BackKeyShowsTheExitCanvasUntilBothPacksAreTakenThenExits()
+	{
+		PreferencesManager.continueLaunchDate = 4;
+		Launch();
+		Host.SendMessage("PurchaseController", "OnBackKeyDown", null);
+		Assert.True(Shown("ExitCanvas"));
+		Assert.Equal("目前是您进入游戏的第4天", Text("ExitCanvas/Board/Text"));
+		Assert.True(Find("ExitCanvas/Board/Third").activeSelf);
+		Tap("ExitCanvas/Board/ButtonExit");
+		Assert.True(Logged("PurchaseApiAdapter.exit()"));
+
+		Host.log.Clear();
+		PreferencesManager.thirdDayPack = PreferencesManager.fifthDayPack = true;
+		Launch();
+		Host.SendMessage("PurchaseController", "OnBackKeyDown", null);
+		Assert.False(Shown("ExitCanvas"));
+		Assert.True(Logged("PurchaseApiAdapter.exit()"));
+	}
+
+	[Fact]
+	public void OtherMenuButtonsOpenTheirCanvases()
+	{
+		Launch();
+		foreach (var pair in new[] { ("ButtonBuyCoins", "PurchaseCubeCanvas"), ("ButtonBuyHearts", "PurchaseHeartCanvas"),
+			("ButtonBuyPlayer", "PurchasePlayerCanvas"), ("ButtonCapture", "CaptureCanvas") }) {
+			Tap("MainCanvas/Board/" + pair.Item1);
+			Assert.True(Shown(pair.Item2), pair.Item2);
+			Tap(pair.Item2 + "/Board/ButtonBack");
+			Assert.False(Shown(pair.Item2), pair.Item2);
+		}
+		Assert.True(Get<AudioSource>("CaptureCanvas/Board/ButtonBack").isPlaying);
+		Assert.Null(GameObject.Find("ButtonMoreGame"));
+	}
+
+	[Fact]
+	public void MoreGamesOnPlayCn()
+	{
+		System.Environment.SetEnvironmentVariable("PURCHASE_PLATFORM", "playcn");
+		Launch();
+		Tap("MainCanvas/Board/ButtonMoreGame");
+		Assert.True(Logged("PurchaseApiAdapter.moreGame()"));
+	}
+
+	[Fact]
+	public void ItemGuideTwoTapsBuyTheWhiteBowTie()
+	{
+		System.Environment.SetEnvironmentVariable("PURCHASE_PLATFORM", "wostore");
+		PreferencesManager.freeAwardFinished = true;
+		PreferencesManager.totalCoins = 50;
+		Play("Level01-1");
+		PackController.Instance().ShowPackWhenFinish();
+		Assert.True(Shown("SettingCanvas"));
+		Assert.False(Find("SettingCanvas/Board/ButtonBack").activeSelf);
+		Tap("SettingCanvas/Board/Guide");
+		Assert.Equal("再次点击进行购买", Text("SettingCanvas/Board/Guide/Tips"));
+		Tap("SettingCanvas/Board/Guide");
+		Assert.True(PreferencesManager.IsItemPurchasedDecorate(Decorate.Bowknot1));
+		Assert.Equal(20, PreferencesManager.totalCoins);
+		Assert.True(Find("SettingCanvas/Board/ButtonBack").activeSelf);
+	}
+}
