@@ -279,6 +279,7 @@ public static class Scenes
 		camera.tag = "MainCamera";
 		camera.transform.localPosition = new Vector3(0, 0, -10);
 		camera.GetComponent<Grayscale>().enabled = false;
+		camera.GetComponent<Camera>().backgroundColor = Color.white;
 		return camera.GetComponent<Camera>();
 	}
 
@@ -318,6 +319,13 @@ public static class Scenes
 		Label("TextBoxCoins", board).gameObject.AddComponent<TextBoxCoins>();
 		var random = Ui("Players", board).AddComponent<RandomImage>();
 		random.players = new[] { Img("Ball", random.transform).transform, Img("Dog", random.transform).transform };
+		GameObject preview = Ui("PlayerPreview", board);
+		foreach (string part in new[] { "Body", "Eye", "Ear", "Hat", "DecorateFront", "DecorateBack", "Foot" }) {
+			Img(part, preview.transform).sprite = new UnityEngine.Sprite { name = Dress(part) };
+		}
+		var previewDress = preview.AddComponent<PlayerDress>();
+		previewDress.hair1 = Img("Hair1", preview.transform).gameObject;
+		previewDress.hair2 = Img("Hair2", preview.transform).gameObject;
 		var bubble = Ui("Bubble", board).AddComponent<PlayerBubble>();
 		bubble.text = Label("Text", bubble.transform);
 		bubble.strings = new[] { "嗨!", "来玩吧!" };
@@ -411,12 +419,12 @@ public static class Scenes
 			Scenery(ground);
 		}
 		if (scene == "Level04-1") {
-			var board = At(Obj("Board", ground), 24, -0.25f);
+			var board = At(Obj("Board", ground), 10, -0.25f);
 			board.layer = LayerMask.NameToLayer("Platform-Back");
 			Box(board, 2, 0.5f, false);
 			board.AddComponent<PlatformBoard>();
-			var moving = Trigger<ActiveTriggerMovingPlatform>("MovingPlatform", 40, ground);
-			moving.transform.localPosition = new Vector3(34, -0.25f, 0);
+			var moving = Trigger<ActiveTriggerMovingPlatform>("MovingPlatform", 48, ground);
+			moving.transform.localPosition = new Vector3(44, -0.25f, 0);
 			Box(moving.gameObject, 4, 0.5f, false);
 		}
 
@@ -426,6 +434,7 @@ public static class Scenes
 		success.nextScene = nextScene;
 		success.isLastPhase = isLastPhase;
 		success.isLastLevel = isLastLevel;
+		LevelCanvases();
 	}
 
 	// The Vessel: where a level whose red crystal was collected completes and the new red crystal shows.
@@ -437,6 +446,7 @@ public static class Scenes
 		var trigger = At(Obj("VesselTrigger", ground), 10, 1);
 		Box(trigger, 1, 4, true);
 		trigger.AddComponent<VesselTrigger>().vesselsDiamond = vessel;
+		LevelCanvases();
 	}
 
 	// A slot of a vessel: its animator, its gem (hidden until collected) and the particles that play when it shows.
@@ -491,8 +501,6 @@ public static class Scenes
 		Camera camera = MainCamera();
 		camera.gameObject.AddComponent<CameraFollow>();
 		camera.gameObject.AddComponent<UICamera>();
-		SharedCanvases(true);
-		LevelCanvases();
 
 		Transform ground = Obj("Ground", null).transform;
 		ground.gameObject.tag = "Ground";
@@ -546,10 +554,12 @@ public static class Scenes
 	}
 
 	// The name of a dress part's sprite: what PlayerDress looks up in the Resources folders.
-	public static string Dress(string part) { return part == "DecorateFront" ? "decorate_front" : part.ToLowerInvariant(); }
+	public static string Dress(string part) { return part.StartsWith("Decorate") ? "decorate_" + part.Substring(8).ToLowerInvariant() : part.ToLowerInvariant(); }
 
+	// The canvases of a level, built after its content so that the HUD starts after the pickups.
 	private static void LevelCanvases()
 	{
+		SharedCanvases(true);
 		CanvasVisibility ingame = Canvas("IngameCanvas", true);
 		var canvas = ingame.gameObject.AddComponent<CanvasIngame>();
 		Transform board = ingame.board.transform;
@@ -584,6 +594,7 @@ public static class Scenes
 
 		CanvasVisibility challenge = Canvas("PackChallengeAwardCanvas");
 		Btn("ButtonChallengeAward", challenge.board.transform, challenge.Back).gameObject.AddComponent<ButtonChallengeAward>();
+		Back(challenge);
 
 		CanvasVisibility resultVisibility = Canvas("ResultCanvas");
 		var result = resultVisibility.gameObject.AddComponent<CanvasResult>();

@@ -51,9 +51,11 @@ public abstract class GameTest : IDisposable
 	protected static void Play(string level)
 	{
 		Launch();
+		Host.Frames(1);
 		GameController.Instance().PlayLevel(level);
 		Host.Frames(1);
 		Assert.Equal(level, Scene);
+		Host.Frames(1);
 	}
 
 	protected static string Scene { get { return SceneManager.GetActiveScene().name; } }
@@ -68,6 +70,13 @@ public abstract class GameTest : IDisposable
 	protected static bool Shown(string canvas) { return Get<CanvasVisibility>(canvas).board.activeSelf; }
 	protected static void Tap(string path) { Host.Tap(Find(path)); }
 	protected static bool Logged(string text) { return Host.log.Any(line => line.Contains(text)); }
+
+	// Closes, with their back buttons, the offers that show, as a player who buys nothing.
+	protected static void CloseOffers()
+	{
+		string[] offers = { "PackCoinsCanvas", "PackHeartsCanvas", "PackSuperCanvas", "PackEquipCanvas", "PackPlayerCanvas", "PackChallengeAwardCanvas" };
+		for (Host.Frames(1); offers.Any(Shown); Host.Frames(1)) Tap(offers.First(Shown) + "/Board/ButtonBack");
+	}
 
 	protected static GameObject Player { get { return GameObject.FindWithTag("Player"); } }
 
