@@ -270,13 +270,11 @@ namespace UnityEngine
 
 		public static void PointerDown(GameObject target) { Send<IPointerDownHandler>(target, h => h.OnPointerDown(new PointerEventData())); }
 		public static void PointerUp(GameObject target) { Send<IPointerUpHandler>(target, h => h.OnPointerUp(new PointerEventData())); }
-		public static void Click(GameObject target) { Send<IPointerClickHandler>(target, h => h.OnPointerClick(new PointerEventData())); }
-
 		public static void Tap(GameObject target)
 		{
 			PointerDown(target);
 			PointerUp(target);
-			Click(target);
+			Send<IPointerClickHandler>(target, h => h.OnPointerClick(new PointerEventData()));
 		}
 
 		private static void Send<T>(GameObject target, Action<T> action)
