@@ -41,7 +41,10 @@ public static class Program
 	private static void Play()
 	{
 		Console.WriteLine("== playing " + Scene());
+		string pickups = "";
 		for (int frame = 0; frame < 3000 && !Shown("ResultCanvas"); frame++) {
+			string now = "cubes " + ProgressController.currentCoins + ", blue crystals " + ProgressController.CrystalCount() + ", red crystal " + ProgressController.currentDiamondCollected;
+			if (now != pickups) Console.WriteLine("== picked up: " + (pickups = now));
 			GameObject player = GameObject.FindWithTag("Player");
 			if (player != null && GameObject.Find("Thorns") && player.transform.position.x > 26 && player.transform.position.x < 27) {
 				Console.WriteLine("== jump at x " + player.transform.position.x.ToString("F1"));

@@ -398,6 +398,7 @@ public class MenuTests : GameTest
 		Assert.False(Find("SettingCanvas/Board/ButtonBack").activeSelf);
 		Tap("SettingCanvas/Board/Guide");
 		Assert.Equal("再次点击进行购买", Text("SettingCanvas/Board/Guide/Tips"));
+		Assert.Equal("白色领结", Text("SettingCanvas/Board/Content/Shop/Title"));
 		Tap("SettingCanvas/Board/Guide");
 		Assert.True(PreferencesManager.IsItemPurchasedDecorate(Decorate.Bowknot1));
 		Assert.Equal(20, PreferencesManager.totalCoins);
