@@ -59,6 +59,8 @@ public class MainController : MonoBehaviour {
 		if(PreferencesManager.heartCount > 0)
 		{
 			PreferencesManager.heartCount--;
+			ProgressController.ResetLevel();
+			ObjectivesController.ResetLevel();
 			GameController.currentLevel = PreferencesManager.currentLevel;
 			GameController.levelBegin = true;
 			TDGAMission.OnBegin(GameController.currentLevel);

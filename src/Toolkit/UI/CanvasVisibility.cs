@@ -27,7 +27,7 @@ namespace Toolkit.UI
 
 		public void Back()
 		{
-			if (back != null)
+			if (back != null && board.activeSelf)
 			{
 				back();
 			}

@@ -8,9 +8,9 @@ public class PlayerDress : MonoBehaviour
     public GameObject hair1;
     public GameObject hair2;
 
-    public static Decorate decorate;
-    public static Hat hat;
-    public static Foot foot;
+    public static Decorate decorate = PreferencesManager.dressDecorate;
+    public static Hat hat = PreferencesManager.dressHat;
+    public static Foot foot = PreferencesManager.dressFoot;
 
     public static string[] decorateTitle = new string[]{ string.Empty
     , "四翼羽毛翅膀"
