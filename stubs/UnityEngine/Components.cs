@@ -41,7 +41,7 @@ namespace UnityEngine
 		public bool enabled = true;
 		public string sortingLayerName = "Default";
 		public Material sharedMaterial = new Material();
-		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
+		public Material material { get { return sharedMaterial; } }
 	}
 
 	public class SpriteRenderer : Renderer
@@ -159,7 +159,7 @@ namespace UnityEngine
 				&& point.x > c.Left - radius && point.x < c.Right + radius && point.y > c.Bottom - radius && point.y < c.Top + radius);
 		}
 
-		// Integrates the bodies, lands them on solid colliders below, then sends the enter and exit messages.
+		// Integrates the bodies, lands them on solid colliders below (with friction), then sends the enter and exit messages.
 		internal static void Step(float dt)
 		{
 			List<Collider2D> colliders = Colliders();
@@ -176,7 +176,9 @@ namespace UnityEngine
 					Collider2D ground = solids.FirstOrDefault(s => c.Left < s.Right && s.Left < c.Right && bottoms[i] >= s.Top - 0.05f && c.Bottom < s.Top);
 					if (ground != null) {
 						body.transform.position = body.transform.position + new Vector3(0, ground.Top - c.Bottom, 0);
-						body.velocity = new Vector2(body.velocity.x, 0);
+						// Friction of Unity's default material (0.4) slows a body that rests on the ground.
+						float friction = 0.4f * System.Math.Abs(gravity.y) * body.gravityScale * dt;
+						body.velocity = new Vector2(Mathf.MoveTowards(body.velocity.x, 0, friction), 0);
 						break;
 					}
 				}
@@ -258,6 +260,15 @@ namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
 
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	public class UnityEvent<T0>
+	{
+		private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+		public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in listeners.ToList()) call(arg0); }
+	}
+
 	public class UnityEvent
 	{
 		private readonly List<UnityAction> listeners = new List<UnityAction>();
@@ -306,9 +317,30 @@ namespace UnityEngine.UI
 		public void OnPointerClick(EventSystems.PointerEventData eventData) { if (interactable) onClick.Invoke(); }
 	}
 
+	// Turning a toggle on turns the others of its group off; each change raises onValueChanged.
 	public class Toggle : MonoBehaviour
 	{
-		public bool isOn;
+		private bool on;
+		private ToggleGroup toggleGroup;
+		public Events.UnityEvent<bool> onValueChanged = new Events.UnityEvent<bool>();
+
+		public ToggleGroup group { set { toggleGroup = value; value.toggles.Add(this); } }
+
+		public bool isOn
+		{
+			get { return on; }
+			set {
+				if (on == value) return;
+				on = value;
+				if (on && toggleGroup) foreach (Toggle other in toggleGroup.toggles) if (other != this) other.isOn = false;
+				onValueChanged.Invoke(on);
+			}
+		}
+	}
+
+	public class ToggleGroup : MonoBehaviour
+	{
+		internal readonly List<Toggle> toggles = new List<Toggle>();
 	}
 
 	public class Outline : MonoBehaviour
