@@ -23,7 +23,7 @@ public static class Program
 			Host.SendMessage("IntroGround", "Finish", null);
 			Host.Frames(1);
 		} else {
-			Console.WriteLine("== main menu: hearts " + Text("LabelHeart/Count") + ", cubes " + PreferencesManager.totalCoins);
+			Console.WriteLine("== main menu: hearts " + Text("LabelHeart/Count") + " " + Text("LabelHeart/Time") + ", cubes " + PreferencesManager.totalCoins);
 			CloseOffers();
 			Host.Tap(GameObject.Find("ButtonPlay"));
 			Host.Frames(1);
@@ -60,14 +60,13 @@ public static class Program
 			+ ", red crystals " + PreferencesManager.totalDiamonds);
 	}
 
-	// Closes each offer that shows, with its back button, as a player who buys nothing.
+	// Closes each offer that shows, with its back button, as a player who buys nothing; a reward pack is taken.
 	private static void CloseOffers()
 	{
 		for (int i = 0; i < 20; i++) {
 			Host.Frames(2);
 			string shown = offers.FirstOrDefault(Shown);
 			if (shown == null) return;
-			Console.WriteLine("== offer shown: " + shown + ", closed");
 			Transform board = GameObject.Find(shown).transform.Find("Board");
 			Transform guide = board.Find("Guide");
 			if (guide != null && guide.gameObject.activeSelf) {
@@ -75,7 +74,9 @@ public static class Program
 				Host.Tap(guide.gameObject);
 				Host.Tap(guide.gameObject);
 			}
-			Host.Tap((board.Find("ButtonBack") ?? board.Find("ButtonClose") ?? board.Find("ButtonGet")).gameObject);
+			Transform button = board.Find("ButtonBack") ?? board.Find("ButtonClose") ?? board.Find("ButtonGet");
+			Console.WriteLine("== offer shown: " + shown + (button.name == "ButtonGet" ? ", pack taken" : ", closed"));
+			Host.Tap(button.gameObject);
 		}
 	}
 

@@ -136,7 +136,7 @@ public static class Scenes
 		Setting(level);
 		Ui("CoverCanvas", null, typeof(UnityEngine.Canvas));
 		Canvas("CollectCanvas", true);
-		Canvas("PackHeartAwardCanvas");
+		Back(Canvas("PackHeartAwardCanvas"));
 		CanvasVisibility freeAward = Canvas("PackFreeAwardCanvas");
 		Btn("ButtonFreeAward", freeAward.board.transform, freeAward.Back).gameObject.AddComponent<ButtonFreeAward>();
 		Back(freeAward);
@@ -204,17 +204,27 @@ public static class Scenes
 		Back(exit);
 	}
 
-	// The settings canvas: tab 0 the settings and the collection, tab 1 the shop of hats, decorations and shoes.
+	// The settings canvas: tab 0 the settings page with the collection, tab 1 the shop page of hats, decorations and
+	// shoes. The tabs share a toggle group; each shows its page.
 	private static void Setting(bool level)
 	{
 		CanvasVisibility visibility = Canvas("SettingCanvas");
 		var setting = visibility.gameObject.AddComponent<CanvasSetting>();
 		Transform board = visibility.board.transform;
-		setting.tabs = new[] { "TabSetting", "TabShop" }.Select(n => Ui(n, board, typeof(Toggle)).GetComponent<Toggle>()).ToArray();
-		setting.content = (RectTransform)Ui("Content", board).transform;
+		var group = visibility.board.AddComponent<ToggleGroup>();
+		GameObject[] pages = { Ui("Settings", board), Ui("Content", board) };
+		setting.tabs = new[] { "TabSetting", "TabShop" }.Select((n, i) => {
+			var tab = Ui(n, board, typeof(Toggle)).GetComponent<Toggle>();
+			tab.group = group;
+			pages[i].SetActive(false);
+			tab.onValueChanged.AddListener(pages[i].SetActive);
+			return tab;
+		}).ToArray();
+		setting.tabs[0].isOn = true;
+		setting.content = (RectTransform)pages[1].transform;
 		setting.back = Back(visibility).gameObject;
 		setting.buttonCollects = new[] { 3, 6, 10 }.Select((count, i) => {
-			var collect = Ui("Collect" + (i + 1), board, typeof(Image), typeof(Button)).AddComponent<ButtonCollect>();
+			var collect = Ui("Collect" + (i + 1), pages[0].transform, typeof(Image), typeof(Button)).AddComponent<ButtonCollect>();
 			Img("Lock", collect.transform);
 			Label("Count", collect.transform);
 			collect.index = i + 1;
@@ -366,6 +376,7 @@ public static class Scenes
 			icon.whiteBorderImage = Img("White", icon.transform);
 			icon.coverImage = Img("Cover", icon.transform);
 			icon.selectingImage = Img("Selecting", icon.transform);
+			icon.whiteBorderImage.enabled = icon.selectingImage.enabled = false;
 			return icon;
 		}).ToArray();
 		Btn("ButtonClose", rewardVisibility.board.transform, rewardVisibility.Back);
@@ -413,7 +424,7 @@ public static class Scenes
 			Box(over, 1, 6, true);
 			over.AddComponent<ObjectiveTrigger>().obstacleType = ObstacleType.Thorns;
 			Pickup<DiamondPickup>("RedCrystal", ground, 44);
-			At(Obj("JumpPoint", ground, typeof(SpriteRenderer)), 50, 0.5f).AddComponent<BoxCollider2D>().isTrigger = true;
+			At(Obj("JumpPoint", ground, typeof(SpriteRenderer)), 50, 2.5f).AddComponent<BoxCollider2D>().isTrigger = true;
 			ground.Find("JumpPoint").gameObject.AddComponent<JumpPointTrigger>();
 			Obstacles(ground);
 			Scenery(ground);
@@ -662,7 +673,9 @@ public static class Scenes
 		creator.flyerPrefab = Host.Prefab(Obj("Flyer", null, typeof(SpriteRenderer))).transform;
 		creator.enabled = false;
 		var roller = Trigger<ActiveTriggerRoller>("Roller", 20, ground);
-		Obj("Wheel", roller.transform, typeof(Rigidbody2D)).GetComponent<Rigidbody2D>().simulated = false;
+		GameObject wheel = Obj("Wheel", roller.transform, typeof(Rigidbody2D));
+		wheel.GetComponent<Rigidbody2D>().simulated = false;
+		Box(wheel, 1, 1, false);
 		var rect = Trigger<ActiveTriggerRect>("Rect", 22, ground);
 		var way = Obj("Mover", rect.transform, typeof(WayMove)).GetComponent<WayMove>();
 		way.wayPoints = new[] { At(Obj("A", rect.transform), 0, 0).transform, At(Obj("B", rect.transform), 2, 0).transform };
