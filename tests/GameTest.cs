@@ -80,6 +80,22 @@ public abstract class GameTest : IDisposable
 
 	protected static GameObject Player { get { return GameObject.FindWithTag("Player"); } }
 
+	// The player falls below the level and dies; a second later the phase replays or the continue canvas shows.
+	protected static void Fall()
+	{
+		Player.transform.position = new Vector3(5, -11, 0);
+		Host.Seconds(1.2f);
+	}
+
+	// Runs both phases of the first level to its result and the offers that follow it.
+	protected static void FinishFirstLevel()
+	{
+		RunTo(Scenes.levelEnd + 1);
+		Host.Frames(1);
+		RunTo(Scenes.levelEnd + 1);
+		Host.Seconds(4);
+	}
+
 	// Steps frames until the player has run past x, or the scene changes.
 	protected static void RunTo(float x)
 	{

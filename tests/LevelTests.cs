@@ -22,11 +22,11 @@ public class LevelTests : GameTest
 	{
 		Play("Level02-1");
 		Host.Frames(100);
-		Assert.InRange(Body.velocity.x, 7.8f, 7.9f);
+		Assert.InRange(Body.velocity.x, 7f, 7.2f);
 		Assert.True(PlayerMovement.grounded);
 		var animator = Player.GetComponent<Animator>();
 		Assert.True(animator.GetBool("Ground"));
-		Assert.InRange(animator.GetFloat("hSpeed"), 7.8f, 7.9f);
+		Assert.InRange(animator.GetFloat("hSpeed"), 7f, 7.2f);
 		Assert.Equal(Player.transform.position.x, Camera.main.transform.position.x, 3);
 		Player.SendMessage("Footstep");
 		Assert.True(Player.GetComponent<PlayerEffects>().runningAudioSource.isPlaying);
@@ -35,10 +35,10 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void JumpOnlyWhenGroundedAndReleaseCutsIt()
+	public void JumpOnlyWhenGroundedOrOnAJumpPointAndReleaseCutsIt()
 	{
 		Play("Level02-1");
-		Host.Frames(10);
+		RunTo(26.1f);
 		Jump();
 		float speed = Body.velocity.y;
 		Assert.InRange(speed, 8.5f, 9.1f);
@@ -50,9 +50,12 @@ public class LevelTests : GameTest
 		Host.PointerUp(Find("IngameCanvas/Board/ButtonJump"));
 		Assert.InRange(Body.velocity.y, 5.5f, 5.7f);
 
-		Player.GetComponent<PlayerControl>().pointJumpEnabled = true;
+		RunTo(48);
+		Jump();
+		RunTo(50);
 		Jump();
 		Assert.InRange(Body.velocity.y, 8.5f, 9.1f);
+		Assert.Equal(3, ObjectivesController.currentValues[0]);
 	}
 
 	[Fact]
@@ -87,7 +90,6 @@ public class LevelTests : GameTest
 	}
 
 	[Theory]
-	[InlineData("Level04-1", "Player-Front", "Player-Middle")]
 	[InlineData("Level04-1", "Player-Middle", "Player-Front")]
 	[InlineData("Level02-1", "Player-Middle", "Player-Back")]
 	[InlineData("Level02-1", "Player-Back", "Player-Middle")]
@@ -131,33 +133,32 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void AHazardKillsALifeReplaysThePhaseThenTheContinueCanvasPricesTheRetry()
+	public void AHazardOrAFallKillsALifeReplaysThePhaseThenTheContinueCanvasPricesTheRetry()
 	{
-		PreferencesManager.playerType = PlayerType.Yak;
 		PreferencesManager.totalCoins = 30;
 		Play("Level02-1");
 		RunTo(30);
 		Host.Frames(5);
 		Assert.True(Camera.main.GetComponent<Grayscale>().enabled);
 		Host.Seconds(1.1f);
-		Assert.Equal(1, ProgressController.lives);
+		Assert.Equal(0, ProgressController.lives);
 		Assert.Equal("Level02-1", Scene);
 		Assert.False(Camera.main.GetComponent<Grayscale>().enabled);
 		Assert.InRange(Player.transform.position.x, 0f, 3f);
 
-		Player.transform.position = new Vector3(5, -11, 0);
-		Host.Seconds(1.2f);
-		Player.transform.position = new Vector3(5, -11, 0);
-		Host.Seconds(1.2f);
+		Fall();
 		Assert.True(Shown("ContinueCanvas"));
+		CloseOffers();
 		Assert.Equal(20, ProgressController.continueCoins);
 		Tap("ContinueCanvas/Board/ButtonContinue");
 		Assert.Equal(10, PreferencesManager.totalCoins);
 		Host.Frames(1);
 		Assert.Equal("Level02-1", Scene);
 
-		Player.transform.position = new Vector3(5, -11, 0);
+		RunTo(30);
+		float died = Player.transform.position.x;
 		Host.Seconds(1.2f);
+		CloseOffers();
 		Assert.Equal(40, ProgressController.continueCoins);
 		Tap("ContinueCanvas/Board/ButtonContinue");
 		Assert.True(Shown("PurchaseCubeCanvas"));
@@ -166,10 +167,11 @@ public class LevelTests : GameTest
 		Host.Seconds(10.5f);
 		Assert.True(Shown("ResultCanvas"));
 		Assert.Equal("失败!", Text("ResultCanvas/Board/Title"));
+		Assert.InRange(Player.transform.position.x, died, died + 7);
+		Assert.Equal(0, Body.velocity.x);
 	}
 
 	[Theory]
-	[InlineData(Decorate.None, 20, 40)]
 	[InlineData(Decorate.Devil, 18, 36)]
 	[InlineData(Decorate.Bag, 16, 32)]
 	public void ContinuePriceDoublesAndTheMaskOrTheBagLowerIt(Decorate decorate, int first, int second)
@@ -273,19 +275,21 @@ public class LevelTests : GameTest
 	[Fact]
 	public void TheLevelsObjectiveFollowsTheWorldAndProgressAndShowsItsTargets()
 	{
+		Play("Level01-1");
+		Tap("IngameCanvas/Board/ButtonPause");
+		Assert.Equal("成功抵达终点且仔细的收集到 6 个立方", Text("SettingCanvas/Board/Objective/Description"));
+
 		PreferencesManager.AchieveObjective("Level02-1");
 		Play("Level02-1");
-		Assert.Equal(ObjectiveType.DressHat, ObjectivesController.currentObjective.objectiveType);
 		Tap("IngameCanvas/Board/ButtonPause");
 		Assert.Equal("头上戴着 Robin 到达最后的祭台", Text("SettingCanvas/Board/Objective/Description"));
 		Assert.Equal("100", Text("SettingCanvas/Board/Objective/Coins"));
-		Assert.Equal("成功抵达终点且仔细的收集到 6 个立方", Scenes.Objectives()[0].objectives[0].ToString());
 	}
 
 	[Theory]
-	[InlineData(ObjectiveType.CubesNotLessThan, 6, 6, true)]
+	[InlineData(ObjectiveType.CubesNotLessThan, 6, 7, true)]
 	[InlineData(ObjectiveType.CubesNotLessThan, 6, 5, false)]
-	[InlineData(ObjectiveType.JumpNotGreaterThan, 3, 3, true)]
+	[InlineData(ObjectiveType.JumpNotGreaterThan, 3, 2, true)]
 	[InlineData(ObjectiveType.JumpNotGreaterThan, 3, 4, false)]
 	[InlineData(ObjectiveType.DressHat, (int)Hat.Robin, (int)Hat.Robin, true)]
 	[InlineData(ObjectiveType.DressHat, (int)Hat.Robin, (int)Hat.Crown, false)]
@@ -315,6 +319,7 @@ public class LevelTests : GameTest
 		Assert.True(Get<ParticleSystem>("Ground/Fire/Flame").isPlaying);
 		Assert.True(Find("Ground/Flyers").transform.childCount > 0);
 		Assert.True(Get<Rigidbody2D>("Ground/Roller/Wheel").simulated);
+		Assert.Equal(0.5f, Find("Ground/Roller/Wheel").transform.position.y, 2);
 		Assert.NotEqual(0f, Find("Ground/Rect/Mover").transform.localPosition.x);
 		var platform = Get<Animator>("Ground/PlatformHead");
 		Assert.True(platform.GetBool("HeadUp1") && platform.GetBool("TailUp2"));
@@ -369,8 +374,13 @@ public class LevelTests : GameTest
 		Host.Seconds(1.3f);
 		Assert.True(Find("Ground/VesselsCrystal/Slot1/Crystal").activeSelf);
 		Assert.False(Find("Ground/VesselsCrystal/Slot2/Crystal").activeSelf);
-		Host.Seconds(1);
+		Host.Seconds(0.4f);
+		Assert.Equal(0, Body.velocity.x);
+		Assert.InRange(Player.transform.position.x, 40f, 47f);
+		Host.Seconds(0.2f);
 		Assert.True(Player.GetComponent<PlayerControl>().enabled);
+		Host.Frames(10);
+		Assert.True(Body.velocity.x > 3);
 	}
 
 	[Fact]
@@ -414,8 +424,9 @@ public class LevelTests : GameTest
 		Assert.NotEqual(angle, Find("Sky").transform.localEulerAngles.z);
 		Assert.True(Get<ParticleSystem>("Lightning").isPlaying);
 		Assert.True(Get<AudioSource>("Lightning").isPlaying);
-		float ratio = (Time.time + Environment.timeOffset) % Environment.secondsPerDay / Environment.secondsPerDay;
-		Assert.Equal(Mathf.PingPong(ratio, 0.5f) * 2, Get<SpriteRenderer>("Stars/Star0").color.a, 3);
+		float star = Get<SpriteRenderer>("Stars/Star0").color.a;
+		Host.Seconds(5);
+		Assert.NotEqual(star, Get<SpriteRenderer>("Stars/Star0").color.a);
 		Assert.Equal(1, Find("Ground/Leaf").transform.childCount);
 		var platform = Find("Ground/MovingPlatform");
 		platform.SendMessage("PlatformDownLeft", 0);

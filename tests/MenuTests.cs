@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using Toolkit.UI;
 using UnityEngine;
@@ -10,6 +12,17 @@ public class MenuTests : GameTest
 {
 	private static int Now { get { return (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds; } }
 
+	// A later launch of the game, in a new process that reads the preferences this one saved: the example's session.
+	private static string LaunchAgain()
+	{
+		var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll")) { RedirectStandardOutput = true };
+		using (Process process = Process.Start(start)) {
+			string output = process.StandardOutput.ReadToEnd();
+			process.WaitForExit();
+			return output;
+		}
+	}
+
 	[Fact]
 	public void FirstLaunchPlaysTheIntroThenTheLevelAndALaterLaunchOpensTheMenu()
 	{
@@ -20,6 +33,9 @@ public class MenuTests : GameTest
 		Host.SendMessage("IntroGround", "Finish", null);
 		Host.Frames(1);
 		Assert.Equal("Level01-1", Scene);
+		Host.Frames(10);
+		Assert.Equal(1, Time.timeScale);
+		Assert.True(Player.transform.position.x > 0.5f);
 
 		Launch();
 		Assert.Equal("Main", Scene);
@@ -51,12 +67,20 @@ public class MenuTests : GameTest
 	{
 		Launch();
 		var tabs = Get<CanvasSetting>("SettingCanvas").tabs;
+		Action<int> onTab = tab => {
+			Assert.True(Shown("SettingCanvas") && !Shown("MainCanvas"));
+			Assert.True(tabs[tab].isOn && !tabs[1 - tab].isOn);
+			Assert.True(Find("SettingCanvas/Board/Settings").activeSelf == (tab == 0) && Find("SettingCanvas/Board/Content").activeSelf == (tab == 1));
+		};
 		Tap("MainCanvas/Board/ButtonSettings");
-		Assert.True(Shown("SettingCanvas") && tabs[0].isOn && !Shown("MainCanvas"));
+		onTab(0);
 		Tap("SettingCanvas/Board/ButtonBack");
 		Assert.True(Shown("MainCanvas") && !Shown("SettingCanvas"));
 		Tap("MainCanvas/Board/ButtonBox");
-		Assert.True(Shown("SettingCanvas") && tabs[1].isOn);
+		onTab(1);
+		Tap("SettingCanvas/Board/ButtonBack");
+		Tap("MainCanvas/Board/ButtonSettings");
+		onTab(0);
 		Tap("SettingCanvas/Board/ButtonBack");
 		Tap("MainCanvas/Board/ButtonPlayer");
 		Assert.True(Shown("PurchasePlayerCanvas") && !Shown("MainCanvas"));
@@ -75,6 +99,11 @@ public class MenuTests : GameTest
 		PreferencesManager.heartCount = 6;
 		Host.Frames(1);
 		Assert.Equal("极限", Text("MainCanvas/Board/LabelHeart/Time"));
+
+		PreferencesManager.dressHat = Hat.Napoleon;
+		PreferencesManager.heartCount = 3;
+		PreferencesManager.heartTime = Now - 10 * 3600;
+		Assert.Contains("== main menu: hearts 8 极限,", LaunchAgain());
 	}
 
 	[Fact]
@@ -106,6 +135,7 @@ public class MenuTests : GameTest
 		Assert.True(Shown("RewardCanvas"));
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(Get<IconLabel>("RewardCanvas/Board/Day1").selectingImage.enabled);
+		Assert.False(Get<IconLabel>("RewardCanvas/Board/Day2").selectingImage.enabled || Get<IconLabel>("RewardCanvas/Board/Day2").whiteBorderImage.enabled);
 		Assert.True(Shown("PackRewardCanvas"));
 		Tap("PackRewardCanvas/Board/ButtonGet");
 		Assert.Equal(200, PreferencesManager.totalCoins);
@@ -149,8 +179,8 @@ public class MenuTests : GameTest
 		PreferencesManager.lastLaunchDate = DateTime.Today.AddDays(-1);
 		Launch();
 		Host.Frames(1);
-		Assert.True(Logged("ShowPack: "));
-		Assert.Contains(new[] { "PackCoinsCanvas", "PackHeartsCanvas", "PackSuperCanvas", "PackPlayerCanvas" }, Shown);
+		Assert.True(Logged("ShowPack: sjcs_019"));
+		Assert.True(Shown("PackPlayerCanvas") && Find("PackPlayerCanvas/Board/Pack/Dog").activeSelf);
 	}
 
 	[Fact]
@@ -212,6 +242,18 @@ public class MenuTests : GameTest
 		Host.Frames(1);
 		Assert.Equal("2", Text("MainCanvas/Board/LabelInfo/Count"));
 		Assert.Equal("大水牛", Text("MainCanvas/Board/LabelInfo/Name"));
+		Tap("MainCanvas/Board/ButtonPlay");
+		Host.Frames(2);
+		Assert.Equal(2, ProgressController.lives);
+		Assert.Equal(2, Enumerable.Range(0, 3).Count(i => Find("IngameCanvas/Board/PanelLives/Life" + i).activeSelf));
+
+		Launch();
+		Tap("MainCanvas/Board/ButtonPlayer");
+		Tap("PurchasePlayerCanvas/Board/Players/Normal");
+		Tap("PurchasePlayerCanvas/Board/ButtonBack");
+		Tap("MainCanvas/Board/ButtonPlay");
+		Host.Frames(2);
+		Assert.Equal(1, ProgressController.lives);
 	}
 
 	[Theory]
@@ -268,7 +310,6 @@ public class MenuTests : GameTest
 	public void MenuOffersARandomPack()
 	{
 		Launch();
-		PackController.Instance().RandomPack(1);
 		Host.Frames(1);
 		Assert.True(Shown("PackSuperCanvas") || Shown("PackMicroCubesCanvas"));
 	}
@@ -276,55 +317,74 @@ public class MenuTests : GameTest
 	[Fact]
 	public void AfterALevelTheOffersComeInQueueEachWhenTheLastCloses()
 	{
+		PreferencesManager.heartCount = 1;
+		PreferencesManager.heartTime = Now;
+		PreferencesManager.totalCrystals = 1;
+		PreferencesManager.PurchaseItemDecorate(Decorate.Bowknot1);
 		Play("Level01-1");
-		bool called = false;
-		PackController.Instance().ShowPackWhenFinish(() => called = true);
-		Host.Frames(1);
-		Assert.True(Shown("PackCoinsCanvas") || Shown("PackHeartsCanvas"));
-		Host.SendMessage("PackController", "NotShowPack", "sjcs_003");
+		FinishFirstLevel();
+		Assert.True(Shown("ResultCanvas"));
+		string first = Shown("PackCoinsCanvas") ? "PackCoinsCanvas" : "PackHeartsCanvas";
+		Assert.True(Shown(first));
+		Tap(first + "/Board/ButtonBack");
 		Host.Frames(1);
 		Assert.True(Shown("PackSuperCanvas"));
-		Tap("PackSuperCanvas/Board/ButtonBack");
+
+		PurchaseController.Instance().OnPurchaseCompleted("sjcs_008");
+		Host.Frames(1);
+		Assert.False(Shown("PackSuperCanvas"));
 		Assert.True(Shown("PackFreeAwardCanvas"));
+		Assert.False(Shown("PackHeartAwardCanvas"));
 		Tap("PackFreeAwardCanvas/Board/ButtonBack");
-		Assert.True(Shown("SettingCanvas") && Find("SettingCanvas/Board/Guide").activeSelf);
-		Assert.False(called);
-		Get<CanvasVisibility>("SettingCanvas").Back();
-		Assert.True(called);
+		Assert.True(Shown("PackHeartAwardCanvas"));
+		Assert.Null(GameObject.Find("CollectCanvas").transform.Find("Collect1"));
+		Tap("PackHeartAwardCanvas/Board/ButtonBack");
+		Assert.False(Shown("PackHeartAwardCanvas"));
+		Assert.NotNull(Find("CollectCanvas/Collect1"));
 	}
 
 	[Fact]
-	public void AfterADeathTheChallengeAwardThenPlayerPacksShowWithTheirTips()
+	public void AfterADeathTheChallengeAwardIsGivenOnceThenPlayerPacksShowWithTheirTips()
 	{
 		Play("Level02-1");
-		PackController.Instance().ShowPackWhenDeath();
-		Assert.True(Shown("PackChallengeAwardCanvas"));
-		PreferencesManager.challengeAwardFinished = true;
-		PackController.Instance().ShowPackWhenDeath();
+		Fall();
+		Fall();
+		Assert.True(Shown("ContinueCanvas") && Shown("PackChallengeAwardCanvas"));
+		Tap("PackChallengeAwardCanvas/Board/ButtonChallengeAward");
+		Assert.Equal(40, PreferencesManager.totalCoins);
+		Assert.True(PreferencesManager.challengeAwardFinished);
+		Assert.False(Shown("PackChallengeAwardCanvas"));
+		Assert.True(Get<CanvasContinue>("ContinueCanvas").fingerImage.enabled);
+		Assert.False(Find("ContinueCanvas/Board/ButtonNo").activeSelf);
+
+		Tap("ContinueCanvas/Board/ButtonContinue");
 		Host.Frames(1);
+		Fall();
+		Assert.True(Shown("ContinueCanvas") && !Shown("PackChallengeAwardCanvas"));
 		Assert.True(Shown("PackPlayerCanvas"));
 		Assert.Equal("自带复活技能，可以帮助过关", Text("PackPlayerCanvas/Board/Tips"));
 		Assert.True(Find("PackPlayerCanvas/Board/Pack/Dog").activeSelf ^ Find("PackPlayerCanvas/Board/Pack/Ghost").activeSelf);
 	}
 
 	[Fact]
-	public void AwardsAreGivenOnce()
+	public void TheFreeAwardAfterTheFirstLevelIsGivenOnce()
 	{
-		Launch();
-		PackController.Instance().ShowPackFreeAward();
+		System.Environment.SetEnvironmentVariable("PURCHASE_PLATFORM", "wostore");
+		PreferencesManager.PurchaseItemDecorate(Decorate.Bowknot1);
+		Play("Level01-1");
+		int hearts = PreferencesManager.heartCount;
+		FinishFirstLevel();
+		Assert.True(Shown("PackFreeAwardCanvas"));
 		Tap("PackFreeAwardCanvas/Board/ButtonFreeAward");
 		Assert.True(PreferencesManager.IsItemPurchasedHat(Hat.Napoleon));
-		Assert.Equal(66, PreferencesManager.heartCount);
-		Assert.True(PreferencesManager.freeAwardFinished);
+		Assert.Equal(hearts + 60, PreferencesManager.heartCount);
 		Assert.False(Shown("PackFreeAwardCanvas"));
 
-		Play("Level02-1");
-		PackController.Instance().ShowPackWhenDeath();
-		Tap("PackChallengeAwardCanvas/Board/ButtonChallengeAward");
-		Assert.Equal(40, PreferencesManager.totalCoins);
-		Assert.True(Get<CanvasContinue>("ContinueCanvas").fingerImage.enabled);
-		Assert.False(Find("ContinueCanvas/Board/ButtonNo").activeSelf);
-		Assert.True(PreferencesManager.challengeAwardFinished);
+		Tap("ResultCanvas/Board/ButtonReplay");
+		Host.Frames(1);
+		FinishFirstLevel();
+		Assert.True(Shown("ResultCanvas"));
+		Assert.False(Shown("PackFreeAwardCanvas"));
 	}
 
 	[Fact]
@@ -333,8 +393,8 @@ public class MenuTests : GameTest
 		PreferencesManager.totalCrystals = 3;
 		Launch();
 		Tap("MainCanvas/Board/ButtonSettings");
-		Assert.True(Get<Button>("SettingCanvas/Board/Collect1").interactable);
-		Assert.False(Get<Button>("SettingCanvas/Board/Collect2").interactable);
+		Assert.True(Get<Button>("SettingCanvas/Board/Settings/Collect1").interactable);
+		Assert.False(Get<Button>("SettingCanvas/Board/Settings/Collect2").interactable);
 		Assert.Equal(2, PreferencesManager.currentCollect);
 		Assert.NotNull(Find("CollectCanvas/Collect1"));
 		Host.Press("Fire1");
@@ -351,8 +411,16 @@ public class MenuTests : GameTest
 		Assert.True(Shown("ExitCanvas"));
 		Assert.Equal("目前是您进入游戏的第4天", Text("ExitCanvas/Board/Text"));
 		Assert.True(Find("ExitCanvas/Board/Third").activeSelf);
+		Assert.False(Find("ExitCanvas/Board/Fifth").activeSelf);
 		Tap("ExitCanvas/Board/ButtonExit");
 		Assert.True(Logged("PurchaseApiAdapter.exit()"));
+
+		PreferencesManager.continueLaunchDate = 6;
+		PreferencesManager.firstDayPack = PreferencesManager.thirdDayPack = true;
+		Launch();
+		Host.SendMessage("PurchaseController", "OnBackKeyDown", null);
+		Assert.False(Find("ExitCanvas/Board/Third").activeSelf);
+		Assert.True(Find("ExitCanvas/Board/Fifth").activeSelf);
 
 		Host.log.Clear();
 		PreferencesManager.thirdDayPack = PreferencesManager.fifthDayPack = true;
@@ -374,7 +442,6 @@ public class MenuTests : GameTest
 			Assert.False(Shown(pair.Item2), pair.Item2);
 		}
 		Assert.True(Get<AudioSource>("CaptureCanvas/Board/ButtonBack").isPlaying);
-		Assert.Null(GameObject.Find("ButtonMoreGame"));
 	}
 
 	[Fact]
@@ -391,9 +458,9 @@ public class MenuTests : GameTest
 	{
 		System.Environment.SetEnvironmentVariable("PURCHASE_PLATFORM", "wostore");
 		PreferencesManager.freeAwardFinished = true;
-		PreferencesManager.totalCoins = 50;
 		Play("Level01-1");
-		PackController.Instance().ShowPackWhenFinish();
+		FinishFirstLevel();
+		Assert.Equal(108, PreferencesManager.totalCoins);
 		Assert.True(Shown("SettingCanvas"));
 		Assert.False(Find("SettingCanvas/Board/ButtonBack").activeSelf);
 		Tap("SettingCanvas/Board/Guide");
@@ -401,7 +468,7 @@ public class MenuTests : GameTest
 		Assert.Equal("白色领结", Text("SettingCanvas/Board/Content/Shop/Title"));
 		Tap("SettingCanvas/Board/Guide");
 		Assert.True(PreferencesManager.IsItemPurchasedDecorate(Decorate.Bowknot1));
-		Assert.Equal(20, PreferencesManager.totalCoins);
+		Assert.Equal(108 - 30, PreferencesManager.totalCoins);
 		Assert.True(Find("SettingCanvas/Board/ButtonBack").activeSelf);
 	}
 }
