@@ -179,6 +179,7 @@ public class MenuTests : GameTest
 		PreferencesManager.lastLaunchDate = DateTime.Today.AddDays(-1);
 		Launch();
 		Host.Frames(1);
+		// With the tests' seed the day-2 offer is the Dog pack (sjcs_019); the menu's own offer is the super pack.
 		Assert.True(Logged("ShowPack: sjcs_019"));
 		Assert.True(Shown("PackPlayerCanvas") && Find("PackPlayerCanvas/Board/Pack/Dog").activeSelf);
 	}
