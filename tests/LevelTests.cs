@@ -188,12 +188,19 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void PauseStopsTimeAndBackCountsDownOnUnscaledTime()
+	public void PauseStopsTimeWearsFromItsShopAndBackCountsDownOnUnscaledTime()
 	{
+		PreferencesManager.PurchaseItemFoot(Foot.Wings);
 		Play("Level02-1");
 		Tap("IngameCanvas/Board/ButtonPause");
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(Shown("SettingCanvas") && !Shown("IngameCanvas"));
+		Tap("SettingCanvas/Board/TabShop");
+		Assert.True(Find("SettingCanvas/Board/Content").activeSelf && !Find("SettingCanvas/Board/Settings").activeSelf);
+		Tap("SettingCanvas/Board/Content/Shop/Feet/Wings");
+		Host.Frames(1);
+		Assert.Equal(Foot.Wings, PreferencesManager.dressFoot);
+		Assert.Same(Resources.LoadAll<Sprite>("Equip/Foot/Wings")[0], Get<SpriteRenderer>("Player/Front/Foot").sprite);
 		float x = Player.transform.position.x;
 		Tap("SettingCanvas/Board/ButtonBack");
 		Assert.Equal("3", Text("CountdownCanvas/Board/Count"));

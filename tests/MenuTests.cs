@@ -74,6 +74,12 @@ public class MenuTests : GameTest
 		};
 		Tap("MainCanvas/Board/ButtonSettings");
 		onTab(0);
+		Tap("SettingCanvas/Board/TabShop");
+		onTab(1);
+		Tap("SettingCanvas/Board/TabShop");
+		onTab(1);
+		Tap("SettingCanvas/Board/TabSetting");
+		onTab(0);
 		Tap("SettingCanvas/Board/ButtonBack");
 		Assert.True(Shown("MainCanvas") && !Shown("SettingCanvas"));
 		Tap("MainCanvas/Board/ButtonBox");

@@ -317,8 +317,9 @@ namespace UnityEngine.UI
 		public void OnPointerClick(EventSystems.PointerEventData eventData) { if (interactable) onClick.Invoke(); }
 	}
 
-	// Turning a toggle on turns the others of its group off; each change raises onValueChanged.
-	public class Toggle : MonoBehaviour
+	// Turning a toggle on turns the others of its group off; each change raises onValueChanged. A tap flips it, and
+	// turns it on in a group, which lets none switch off.
+	public class Toggle : MonoBehaviour, EventSystems.IPointerClickHandler
 	{
 		private bool on;
 		private ToggleGroup toggleGroup;
@@ -336,6 +337,8 @@ namespace UnityEngine.UI
 				onValueChanged.Invoke(on);
 			}
 		}
+
+		public void OnPointerClick(EventSystems.PointerEventData eventData) { isOn = toggleGroup ? true : !isOn; }
 	}
 
 	public class ToggleGroup : MonoBehaviour
