@@ -221,7 +221,6 @@ public static class Scenes
 			return tab;
 		}).ToArray();
 		setting.tabs[0].isOn = true;
-		setting.content = (RectTransform)pages[1].transform;
 		setting.back = Back(visibility).gameObject;
 		setting.buttonCollects = new[] { 3, 6, 10 }.Select((count, i) => {
 			var collect = Ui("Collect" + (i + 1), pages[0].transform, typeof(Image), typeof(Button)).AddComponent<ButtonCollect>();
@@ -238,10 +237,11 @@ public static class Scenes
 			objective.descriptionText = Label("Description", objective.transform);
 		}
 
-		GameObject shop = Ui("Shop", setting.content.transform, typeof(AudioSource), typeof(EquipAudio), typeof(ScrollRect));
+		GameObject shop = Ui("Shop", pages[1].transform, typeof(AudioSource), typeof(EquipAudio), typeof(ScrollRect));
 		shop.GetComponent<EquipAudio>().equipClip = new AudioClip { name = "equip" };
 		shop.GetComponent<EquipAudio>().unequipClip = new AudioClip { name = "unequip" };
-		shop.GetComponent<ScrollRect>().content = (RectTransform)setting.content.transform;
+		setting.content = (RectTransform)Ui("List", shop.transform).transform;
+		shop.GetComponent<ScrollRect>().content = setting.content;
 		var scroll = shop.AddComponent<ScrollLabel>();
 		scroll.up = Img("Up", shop.transform);
 		scroll.down = Img("Down", shop.transform);
@@ -249,7 +249,7 @@ public static class Scenes
 		label.textTitle = Label("Title", shop.transform);
 		label.textSubtitle = Label("Subtitle", shop.transform);
 		label.textDescription = Label("Description", shop.transform);
-		Transform hats = Ui("Hats", shop.transform).transform, bodies = Ui("Decorates", shop.transform).transform, feet = Ui("Feet", shop.transform).transform;
+		Transform hats = Ui("Hats", setting.content).transform, bodies = Ui("Decorates", setting.content).transform, feet = Ui("Feet", setting.content).transform;
 		foreach (Hat hat in new[] { Hat.Robin, Hat.Crown, Hat.Napoleon, Hat.Aura }) {
 			ShopItem<ButtonItemHat>(hat.ToString(), hats, hat == Hat.Robin ? 50 : 0).hatType = hat;
 		}

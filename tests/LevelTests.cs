@@ -197,7 +197,7 @@ public class LevelTests : GameTest
 		Assert.True(Shown("SettingCanvas") && !Shown("IngameCanvas"));
 		Tap("SettingCanvas/Board/TabShop");
 		Assert.True(Find("SettingCanvas/Board/Content").activeSelf && !Find("SettingCanvas/Board/Settings").activeSelf);
-		Tap("SettingCanvas/Board/Content/Shop/Feet/Wings");
+		Tap("SettingCanvas/Board/Content/Shop/List/Feet/Wings");
 		Host.Frames(1);
 		Assert.Equal(Foot.Wings, PreferencesManager.dressFoot);
 		Assert.Same(Resources.LoadAll<Sprite>("Equip/Foot/Wings")[0], Get<SpriteRenderer>("Player/Front/Foot").sprite);
@@ -207,7 +207,9 @@ public class LevelTests : GameTest
 		Host.Seconds(1.5f);
 		Assert.Equal("2", Text("CountdownCanvas/Board/Count"));
 		Assert.Equal(x, Player.transform.position.x);
-		Host.Seconds(1.6f);
+		Tap("IngameCanvas/Board/ButtonPause");
+		Tap("SettingCanvas/Board/ButtonBack");
+		Host.Seconds(3.1f);
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(Shown("CountdownCanvas"));
 	}
@@ -346,6 +348,9 @@ public class LevelTests : GameTest
 		Find("Ground/Enemy").SendMessage("StartShakeLight");
 		Host.Frames(1);
 		Assert.NotEqual(Vector3.zero, Find("CameraRig").transform.localPosition);
+		Find("Ground/Enemy").SendMessage("StopShakeLight");
+		Host.Frames(1);
+		Assert.Equal(Vector3.zero, Find("CameraRig").transform.localPosition);
 	}
 
 	[Fact]

@@ -196,7 +196,7 @@ public class MenuTests : GameTest
 		PreferencesManager.totalCoins = 100;
 		Launch();
 		Tap("MainCanvas/Board/ButtonBox");
-		const string robin = "SettingCanvas/Board/Content/Shop/Hats/Robin";
+		const string robin = "SettingCanvas/Board/Content/Shop/List/Hats/Robin";
 		var item = Get<ButtonItemHat>(robin);
 		var audio = Get<AudioSource>("SettingCanvas/Board/Content/Shop");
 		Tap(robin);
@@ -221,7 +221,7 @@ public class MenuTests : GameTest
 		PreferencesManager.totalCoins = 35;
 		Launch();
 		Tap("MainCanvas/Board/ButtonBox");
-		const string armour = "SettingCanvas/Board/Content/Shop/Feet/Armour";
+		const string armour = "SettingCanvas/Board/Content/Shop/List/Feet/Armour";
 		Tap(armour);
 		Assert.Equal("你没有足够的立方啦", Text("SettingCanvas/Board/Content/Shop/Subtitle"));
 		Tap(armour);

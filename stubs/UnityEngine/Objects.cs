@@ -187,6 +187,8 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
+
+		public void StopAllCoroutines() { foreach (Coroutine c in Engine.coroutines) if (c.owner == this) c.done = true; }
 	}
 
 	public sealed class Coroutine

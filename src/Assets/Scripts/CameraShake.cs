@@ -44,5 +44,9 @@ public class CameraShake : MonoBehaviour
 
             transform.localPosition = originalPosition + new Vector3(offsetX, offsetY, 0);
         }
+        else
+        {
+            transform.localPosition = originalPosition;
+        }
     }
 }

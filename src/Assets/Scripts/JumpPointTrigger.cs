@@ -27,6 +27,7 @@ public class JumpPointTrigger : MonoBehaviour
     {
         if (other.CompareTag(Tags.kPlayer))
         {
+	        StopAllCoroutines();
 	        foreach (var sr in srs)
 	        {
 	            sr.color = activeColor;

@@ -58,7 +58,7 @@ public class PauseController : MonoBehaviour {
 		});
 		this.countdown.CancalCount();
 		
-		timeScale = Time.timeScale == 1;
+		timeScale |= Time.timeScale == 1;
 		if (timeScale)
 		{
 			Time.timeScale = 0;
@@ -82,6 +82,7 @@ public class PauseController : MonoBehaviour {
 			if (timeScale)
 			{
 				Time.timeScale = 1;
+				timeScale = false;
 			}
 			this.unpausedSnapshot.TransitionTo(.5f);
 		
