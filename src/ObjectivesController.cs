@@ -121,22 +121,22 @@ public class ObjectivesController : MonoBehaviour
 		for(int i = 0; i < currentObjective.targets.Length; i++)
 		{
 			if(currentObjective.objectiveType == ObjectiveType.DressHat 
-				&& (int)currentObjective.targets[i].hat == (int)currentValues[i])
+				&& (int)currentObjective.targets[i].hat == currentValues[i])
 			{
 				continue;
 			}
 			if(currentObjective.objectiveType == ObjectiveType.DressDecorate 
-				&& (int)currentObjective.targets[i].decorate == (int)currentValues[i])
+				&& (int)currentObjective.targets[i].decorate == currentValues[i])
 			{
 				continue;
 			}
 			if(currentObjective.objectiveType == ObjectiveType.DressFoot 
-				&& (int)currentObjective.targets[i].foot == (int)currentValues[i])
+				&& (int)currentObjective.targets[i].foot == currentValues[i])
 			{
 				continue;
 			}
 			if(((int)currentObjective.targets[i].targetType & (int)TargetType.Equals) > 0
-				&& (int)currentObjective.targets[i].value == (int)currentValues[i])
+				&& currentObjective.targets[i].value == currentValues[i])
 			{
 				continue;
 			}

@@ -50,8 +50,7 @@ public class PanelObjective : MonoBehaviour
         index = Mathf.Clamp(index, 0, icons.Length - 1);
         var objective = ObjectivesController.objectivesData.objectives[index];
 
-        string text = "目标";
-        titleText.text = text + " " + (index + 1);
+        titleText.text = "目标 " + (index + 1);
         coinsText.text = objective.rewardCoins.ToString();
         descriptionText.text = objective.ToString();
 

@@ -8,8 +8,7 @@ public class TextObjective : MonoBehaviour
 
     private void OnEnable()
     {
-        var currentObjective = ObjectivesController.currentObjective;
-        UpdateText(currentObjective);
+        UpdateText(ObjectivesController.currentObjective);
     }
 
     private void UpdateText(Objective currentObjective)

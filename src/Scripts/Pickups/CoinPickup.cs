@@ -30,10 +30,9 @@ public class CoinPickup : MonoBehaviour
     {
         if (defaultInvisible)
         {
-            SpriteRenderer halo = this.halo;
-            bool enabled = Vector3.Distance(transform.position, player.position) < range;
-            c2d.enabled = enabled;
-            halo.enabled = sr.enabled = enabled;
+            bool inRange = Vector3.Distance(transform.position, player.position) < range;
+            c2d.enabled = inRange;
+            halo.enabled = sr.enabled = inRange;
         }
     }
 
@@ -47,12 +46,11 @@ public class CoinPickup : MonoBehaviour
             // If the coin is default invisible...
             if (defaultInvisible)
             {
-                ObjectivesController.AddObjectiveValue(ObjectiveType.HiddenCubesNotLessThan, new int[] { 1 });
+                ObjectivesController.AddObjectiveValue(ObjectiveType.HiddenCubesNotLessThan, 1);
             }
-            ObjectivesController.AddObjectiveValue(ObjectiveType.CubesNotLessThanAndJumpNotGreatThan, new int[] { 1, 0 });
-            ObjectivesController.AddObjectiveValue(ObjectiveType.CubesNotLessThanAndContinueNotGreaterThan, new int[] { 1, 0 });
+            ObjectivesController.AddObjectiveValue(ObjectiveType.CubesNotLessThanAndJumpNotGreatThan, 1, 0);
+            ObjectivesController.AddObjectiveValue(ObjectiveType.CubesNotLessThanAndContinueNotGreaterThan, 1, 0);
 
-            SpriteRenderer halo = this.halo;
             c2d.enabled = sr.enabled = halo.enabled = false;
             particle.Play();
             

@@ -34,7 +34,6 @@ public class CrystalPickup : MonoBehaviour
             // Mark this crystal as collected.
             ProgressController.currentCrystalConfig |= (1 << index);
 
-            SpriteRenderer halo = this.halo;
             c2d.enabled = sr.enabled = halo.enabled = false;
             particle.Play();
             audioSource.Play();

@@ -35,7 +35,6 @@ public class DiamondPickup : MonoBehaviour
         {
             ProgressController.currentDiamondCollected = true;
 
-            SpriteRenderer halo = this.halo;
             c2d.enabled = sr.enabled = halo.enabled = false;
             particle.Play();
             audioSource.Play();

@@ -42,7 +42,7 @@ public class PlatformGravel : MonoBehaviour
             renderer.enabled = false;
         }
 
-        Transform tParticle = Instantiate(particlePrefab) as Transform;
+        Transform tParticle = Instantiate(particlePrefab);
         tParticle.SetParent(this.transform, false);
         tParticle.localPosition = Vector3.zero;
         UpdateSortingLayer(GetComponentsInChildren<ParticleSystemRenderer>(), LayerMask.LayerToName(this.gameObject.layer));

@@ -29,7 +29,7 @@ public class PlatformParticles : MonoBehaviour
 
     Transform PlayMoveVerticalParticle(Vector3 position)
     {
-        Transform tParticle = Instantiate(verticalParticlePrefab) as Transform;
+        Transform tParticle = Instantiate(verticalParticlePrefab);
         tParticle.SetParent(this.transform, false);
         tParticle.localPosition = position;
         UpdateSortingLayer(GetComponentsInChildren<ParticleSystemRenderer>(), LayerMask.LayerToName(this.gameObject.layer));
@@ -39,7 +39,7 @@ public class PlatformParticles : MonoBehaviour
 
     Transform PlayMoveHorizontalParticle(Vector3 position)
     {
-        Transform tParticle = Instantiate(horizontalParticlePrefab) as Transform;
+        Transform tParticle = Instantiate(horizontalParticlePrefab);
         tParticle.SetParent(this.transform, false);
         tParticle.localPosition = position;
         UpdateSortingLayer(GetComponentsInChildren<ParticleSystemRenderer>(), LayerMask.LayerToName(this.gameObject.layer));
@@ -49,7 +49,7 @@ public class PlatformParticles : MonoBehaviour
 
     Transform PlayMoveDynamicParticle(Vector3 position)
     {
-        Transform tParticle = Instantiate(dynamicParticlePrefab) as Transform;
+        Transform tParticle = Instantiate(dynamicParticlePrefab);
         tParticle.SetParent(this.transform, false);
         tParticle.localPosition = position;
         UpdateSortingLayer(GetComponentsInChildren<ParticleSystemRenderer>(), LayerMask.LayerToName(this.gameObject.layer));

@@ -52,12 +52,11 @@ public class StarsTwinkle : MonoBehaviour
 
     public void Layout()
     {
-        foreach (var star in transform)
+        foreach (Transform star in transform)
         {
-            var s = (Transform) star;
-            s.localPosition = s.localPosition + new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0);
+            star.localPosition = star.localPosition + new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0);
             float scale = Random.Range(0.9f, 1.35f);
-            s.localScale = new Vector3(scale, scale, s.localScale.z);
+            star.localScale = new Vector3(scale, scale, star.localScale.z);
         }
     }
     

@@ -9,8 +9,7 @@ public class ExitCanvas : MonoBehaviour {
 
     private void OnEnable()
     {
-        int today = PreferencesManager.continueLaunchDate;
-        text.text = "目前是您进入游戏的第"+ today +"天";
+        text.text = "目前是您进入游戏的第"+ PreferencesManager.continueLaunchDate +"天";
 
         third.gameObject.SetActive(!PreferencesManager.thirdDayPack);
         fifth.gameObject.SetActive(PreferencesManager.thirdDayPack && !PreferencesManager.fifthDayPack);

@@ -22,8 +22,7 @@ public class CanvasResult : MonoBehaviour {
 
     private bool CheckCollect()
     {
-        int level = PreferencesManager.currentCollect;
-        switch (level) {
+        switch (PreferencesManager.currentCollect) {
             case 1:
                 if (PreferencesManager.totalCrystals >= 3) return true;
                 break;

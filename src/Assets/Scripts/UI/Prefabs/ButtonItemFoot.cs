@@ -11,8 +11,8 @@ public class ButtonItemFoot : ButtonItem {
 		base.Awake();
 		if (rmbItem) {
 			PurchaseController purchaseController = PurchaseController.Instance();
-			purchaseController.OnUpdateUI += new System.Action<ShopProduct[]>(UpdateProduct);
-			purchaseController.OnPurchaseComplete += new System.Action<string>(OnPurchaseComplete);
+			purchaseController.OnUpdateUI += UpdateProduct;
+			purchaseController.OnPurchaseComplete += OnPurchaseComplete;
 			if (PurchaseController.isInitialized) {
 				UpdateProduct(PurchaseController.shopProducts);
 			}
@@ -25,8 +25,8 @@ public class ButtonItemFoot : ButtonItem {
 	
 	void OnDestroy() {
 		if (rmbItem && PurchaseController.HasInstance()) {
-			PurchaseController.Instance().OnUpdateUI -= new System.Action<ShopProduct[]>(UpdateProduct);
-			PurchaseController.Instance().OnPurchaseComplete -= new System.Action<string>(OnPurchaseComplete);
+			PurchaseController.Instance().OnUpdateUI -= UpdateProduct;
+			PurchaseController.Instance().OnPurchaseComplete -= OnPurchaseComplete;
 		}
 	}
 	#endregion
