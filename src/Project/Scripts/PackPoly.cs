@@ -18,7 +18,7 @@ public class PackPoly : MonoBehaviour
 
         var polyPriceText = polyPrice.GetComponent<Text>();
 
-        if (PackController.pricePloy)
+        if (PackController.pricePoly)
         {
             polyPriceText.color = new Color(polyPriceText.color.r, polyPriceText.color.g, polyPriceText.color.b, 0.6f);
         }

@@ -22,10 +22,10 @@ public class PanelObjective : MonoBehaviour
     {
         animator = GetComponent<Animator>();
 
-        var transform = Instantiate<Transform>(coinParticlePrefab);
-        transform.SetParent(this.transform, false);
+        var particle = Instantiate(coinParticlePrefab);
+        particle.SetParent(transform, false);
 
-        coinParticle = transform.GetComponent<ParticleSystem>();
+        coinParticle = particle.GetComponent<ParticleSystem>();
     }
 
     private void ShowObjective(int index)

@@ -11,7 +11,7 @@ public static class PreferencesManager {
 	private const string kTotalDiamond = "kTotalDiamond";
 	private const string kBestScore = "kBestScore";
 	private const string kCrystalConfig = "kCrystalConfig";
-	private const string kDaimondState = "kDaimondState";
+	private const string kDiamondState = "kDaimondState";
 	private const string kUnlockedLevel = "kUnlockedLevel";
 	private const string kIntroFinished = "kIntroFinished";
 	private const string kTutorialFinished = "kTutorialFinished";
@@ -317,9 +317,9 @@ public static class PreferencesManager {
 		return PlayerPrefs.GetInt(kCrystalConfig + levelName);
 	}
 
-	public static int CrystalCount(int index)
+	public static int CrystalCount(int config)
 	{
-		return CountBit(index);
+		return CountBit(config);
 	}
 
 	public static int CrystalCount(string levelName)
@@ -350,13 +350,13 @@ public static class PreferencesManager {
 			totalDiamonds++;
 		}
 
-		PlayerPrefs.SetInt(kDaimondState + levelName, (int)diamondState);
+		PlayerPrefs.SetInt(kDiamondState + levelName, (int)diamondState);
 		PlayerPrefs.Save();
 	}
 
 	public static DiamondState GetDiamondState(string levelName)
 	{
-		return (DiamondState) PlayerPrefs.GetInt(kDaimondState + levelName);
+		return (DiamondState) PlayerPrefs.GetInt(kDiamondState + levelName);
 	}
 
 	public static void UnlockLevel(string levelName)

@@ -9,7 +9,7 @@ public class PackController : MonoBehaviour {
 	
 	public static bool buttonPoly = false;
 	
-	public static bool pricePloy = false;
+	public static bool pricePoly = false;
 	
 	public static float targetPrice = 0;
 	
@@ -150,47 +150,47 @@ public class PackController : MonoBehaviour {
 	
 	private string RandomItemType ()
 	{
-		List<string> vlist = new List<string> ();
+		List<string> list = new List<string> ();
 		if (PurchaseController.platform == PurchasePlatform.Migu) {
 			if (!PreferencesManager.IsItemPurchasedHat(Hat.Crown)) {
-				vlist.Add (Hat.Crown.ToString());
+				list.Add (Hat.Crown.ToString());
 			}
 			if (!PreferencesManager.IsItemPurchasedHat(Hat.Napoleon)) {
-				vlist.Add (Hat.Napoleon.ToString());
+				list.Add (Hat.Napoleon.ToString());
 			}
 			if (!PreferencesManager.IsItemPurchasedHat(Hat.Aura)) {
-				vlist.Add (Hat.Aura.ToString());
+				list.Add (Hat.Aura.ToString());
 			}
 			if (!PreferencesManager.IsItemPurchasedDecorate(Decorate.Devil)) {
-				vlist.Add (Decorate.Devil.ToString());
+				list.Add (Decorate.Devil.ToString());
 			}
 			if (!PreferencesManager.IsItemPurchasedDecorate(Decorate.Respirator)) {
-				vlist.Add (Decorate.Respirator.ToString());
+				list.Add (Decorate.Respirator.ToString());
 			}
 			if (!PreferencesManager.IsItemPurchasedDecorate(Decorate.Flare)) {
-				vlist.Add (Decorate.Flare.ToString());
+				list.Add (Decorate.Flare.ToString());
 			}
 			if (!PreferencesManager.IsItemPurchasedDecorate(Decorate.Angel)) {
-				vlist.Add (Decorate.Angel.ToString());
+				list.Add (Decorate.Angel.ToString());
 			}
 			if (!PreferencesManager.IsItemPurchasedDecorate(Decorate.Bag)) {
-				vlist.Add (Decorate.Bag.ToString());
+				list.Add (Decorate.Bag.ToString());
 			}
 			if (!PreferencesManager.IsItemPurchasedDecorate(Decorate.Dragon)) {
-				vlist.Add (Decorate.Dragon.ToString());
+				list.Add (Decorate.Dragon.ToString());
 			}
 			if (!PreferencesManager.IsItemPurchasedFoot(Foot.Wings)) {
-				vlist.Add (Foot.Wings.ToString());
+				list.Add (Foot.Wings.ToString());
 			}
 			if (!PreferencesManager.IsItemPurchasedPlayerType(PlayerType.Dog)) {
-				vlist.Add (PlayerType.Dog.ToString());
+				list.Add (PlayerType.Dog.ToString());
 			}
 			if (!PreferencesManager.IsItemPurchasedPlayerType(PlayerType.Ghost)) {
-				vlist.Add (PlayerType.Ghost.ToString());
+				list.Add (PlayerType.Ghost.ToString());
 			}
 			
-			if (vlist.Count > 0) {
-				return vlist[UnityEngine.Random.Range(0, vlist.Count)];
+			if (list.Count > 0) {
+				return list[UnityEngine.Random.Range(0, list.Count)];
 			}
 		}
 		
@@ -278,7 +278,7 @@ public class PackController : MonoBehaviour {
 		return null;
 	}
 
-	private void ShowPackChanllengeAward ()
+	private void ShowPackChallengeAward ()
 	{
 		ShowCanvas (this.packChallengeAwardVisibility);
 	}
@@ -355,11 +355,11 @@ public class PackController : MonoBehaviour {
 		string purchaseID = strArray [0];
 		string type = ProductWithPurchaseID (purchaseID).id;
 		buttonPoly = strArray [1].Equals ("1");
-		pricePloy = strArray [2].Equals ("1");
+		pricePoly = strArray [2].Equals ("1");
 		PackController.type = type;
 		Dictionary<string, object> purchaseEvent = new Dictionary<string, object> ();
 		purchaseEvent.Add ("Button Poly", buttonPoly.ToString());
-		purchaseEvent.Add ("Price Poly", pricePloy.ToString());
+		purchaseEvent.Add ("Price Poly", pricePoly.ToString());
 		TalkingDataGA.OnEvent("礼包展示" + type, purchaseEvent);
 		if (type.Equals(PurchasePack.PurchasePackSuper.ToString())) {
 			ShowPackPurchase(PurchasePack.PurchasePackSuper);
@@ -524,7 +524,7 @@ public class PackController : MonoBehaviour {
 	public void ShowPackWhenDeath ()
 	{ 
 		if (!PreferencesManager.challengeAwardFinished) {
-			ShowPackChanllengeAward ();
+			ShowPackChallengeAward ();
 		} else {
 			string type = RandomPlayerType ();
 			if (type != null) {

@@ -89,7 +89,7 @@ public class PlayerControl : MonoBehaviour
         this.jumpSpeedMax = jumpTimeMax * jumpGravity;
     }
     
-    private Coroutine c;
+    private Coroutine scaleCoroutine;
     private void GoBack()
     {
         playerEffects.GoBack();
@@ -117,11 +117,11 @@ public class PlayerControl : MonoBehaviour
             UpdateLayer(targetLayer);
         }, (transTimeBack + transTimeFront) * 2.0f / 3.0f));
 
-        if (c != null)
+        if (scaleCoroutine != null)
         {
-            StopCoroutine(c);
+            StopCoroutine(scaleCoroutine);
         }
-        c = StartCoroutine(ScalePlayer(offsetZ / (this.transTimeBack + this.transTimeFront), this.transform.position.z + offsetZ));
+        scaleCoroutine = StartCoroutine(ScalePlayer(offsetZ / (this.transTimeBack + this.transTimeFront), this.transform.position.z + offsetZ));
 
         this.rb2d.velocity = new Vector2(this.rb2d.velocity.x, this.transSpeedBack);
     }
@@ -153,11 +153,11 @@ public class PlayerControl : MonoBehaviour
             UpdateLayer(targetLayer);
         }, (transTimeBack + transTimeFront) * 2.0f / 3.0f));
 
-        if (c != null)
+        if (scaleCoroutine != null)
         {
-            StopCoroutine(c);
+            StopCoroutine(scaleCoroutine);
         }
-        c = StartCoroutine(ScalePlayer(offsetZ / (this.transTimeFront + this.transTimeBack), this.transform.position.z - offsetZ));
+        scaleCoroutine = StartCoroutine(ScalePlayer(offsetZ / (this.transTimeFront + this.transTimeBack), this.transform.position.z - offsetZ));
 
         this.rb2d.velocity = new Vector2(this.rb2d.velocity.x, this.transSpeedFront);
     }
@@ -171,14 +171,14 @@ public class PlayerControl : MonoBehaviour
         }
     }
 
-    private IEnumerator ScalePlayer(float step, float offsetZ)
+    private IEnumerator ScalePlayer(float step, float targetZ)
     {
         float start = transform.position.z;
-        while (enabled && transform.position.z != offsetZ)
+        while (enabled && transform.position.z != targetZ)
         {
-            float z = Mathf.MoveTowards(transform.position.z, offsetZ, step * Time.deltaTime);
-            float alpha = (transform.position.z - start) / (offsetZ - start);
-            if (transform.position.z < offsetZ)
+            float z = Mathf.MoveTowards(transform.position.z, targetZ, step * Time.deltaTime);
+            float alpha = (transform.position.z - start) / (targetZ - start);
+            if (transform.position.z < targetZ)
             {
                 playerEffects.UpdateFirstLayerAlpha((1.0f - alpha));
             }

@@ -40,8 +40,8 @@ public class PlayerEffects : MonoBehaviour
 
     void Awake()
     {
-        Transform groud = GameObject.FindWithTag("Ground").transform;
-        transform.SetParent(groud, true);
+        Transform ground = GameObject.FindWithTag("Ground").transform;
+        transform.SetParent(ground, true);
         rb2d = GetComponent<Rigidbody2D>();
         playerMovement = GetComponent<PlayerMovement>();
         Transform tRunning = Instantiate(particleRunPrefab);
