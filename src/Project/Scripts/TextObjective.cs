@@ -25,7 +25,7 @@ public class TextObjective : MonoBehaviour
         var objectiveData = ObjectivesController.Instance().objectivesDatas[worldIndex - 1];
         var index = PreferencesManager.ObjectiveIndex(levelName);
 
-        index = Mathf.Min(index, 2);
+        index = Mathf.Min(index, ObjectivesController.objectivesCount - 1);
 
         var objective = objectiveData.objectives[index];
             

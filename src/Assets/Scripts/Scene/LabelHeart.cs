@@ -32,7 +32,7 @@ public class LabelHeart : MonoBehaviour {
 			PreferencesManager.UpdateHeartCount();
 			
 			int timestamp = (Int32)(DateTime.UtcNow.Subtract(new DateTime(1970, 1, 1))).TotalSeconds;
-			int seconds = 360 - (timestamp - PreferencesManager.heartTime);
+			int seconds = PreferencesManager.recoverSeconds - (timestamp - PreferencesManager.heartTime);
 			timeText.text = string.Format("{0:D1}:{1:D2}", seconds / 60, seconds % 60);
 		}
 	}
