@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-// Jobs 15 to 26: a level, from the example's level scenes, with the player moved by the stand-in's physics.
+// A level, from the example's level scenes, with the player moved by the stand-in's physics.
 public class LevelTests : GameTest
 {
 	private static Rigidbody2D Body { get { return Player.GetComponent<Rigidbody2D>(); } }

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 14: the main menu, the shop, the offers and the rewards, from the example's Main scene.
+// The main menu, the shop, the offers and the rewards, from the example's Main scene.
 public class MenuTests : GameTest
 {
 	private static int Now { get { return (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds; } }
